@@ -1,0 +1,26 @@
+using HotNewsUpdates;
+using Microsoft.Maui.Animations;
+using Microsoft.Maui.Controls;
+using PrinceStars;
+
+namespace HotNewsUpdates
+{
+    public class About : TabbedPage
+    {
+        public About()
+        {
+            NavigationPage Page1 = new NavigationPage()
+            {
+            };
+
+            // Each tab is built from this template as a new AboutAppPage.
+            ItemTemplate = new DataTemplate(() =>
+            {
+                return new AboutAppPage("sdsdsd");
+            });
+
+
+        }
+
+    }
+}
