@@ -3,7 +3,7 @@ using System.Data;
 using System.Windows.Input;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
-using LorraRo;
+using PrinceStars;
 
 
 namespace HotNewsUpdates;
@@ -147,7 +147,7 @@ public partial class AppShell : Shell
                         string body = "";
                         string[] recipients =
                         {
-                            AppGlobal.GetEmailAddress(LorraRoEmailTypes.SUPPORT)
+                            AppGlobal.GetEmailAddress(PrinceStarsEmailTypes.SUPPORT)
                         };
 
                         var message = new Microsoft.Maui.ApplicationModel.Communication.EmailMessage
@@ -163,13 +163,13 @@ public partial class AppShell : Shell
                     {
                         AppGlobal.DisplayAlert("Email Compose",
                             "Unable to process the request as email compose is not supported in your device.", "Ok",
-                            "", AppPathType.MAIN, LorraRoTheme.BLUE);
+                            "", AppPathType.MAIN, PrinceStarsTheme.BLUE);
                     }
                 }
                 catch (Exception ex)
                 {
                     AppGlobal.DisplayAlert("Error!", ex.ToString(), "Ok", "", AppPathType.MAIN,
-                        LorraRoTheme.BLUE);
+                        PrinceStarsTheme.BLUE);
                 }
 
                 await sl.ScaleTo(1.2, 500);
@@ -182,7 +182,7 @@ public partial class AppShell : Shell
             {
                 FontAttributes = FontAttributes.Bold,
                 TextColor = Colors.Orange,
-                Text = AppGlobal.GetEmailAddress(LorraRoEmailTypes.SUPPORT),
+                Text = AppGlobal.GetEmailAddress(PrinceStarsEmailTypes.SUPPORT),
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -332,7 +332,7 @@ public partial class AppShell : Shell
                 if (AppGlobal.IsInternetAvailable == false)
                 {
                     AppGlobal.DisplayAlert("No Internet", "Please connect to the internet and try again.", "Ok", "",
-                        AppPathType.MAIN, LorraRoTheme.BLUE);
+                        AppPathType.MAIN, PrinceStarsTheme.BLUE);
                 }
                 // The clear is posted to the main thread and not awaited. It is queued before any
                 // of the per-row inserts below, which are posted later, so it runs first.
@@ -341,7 +341,7 @@ public partial class AppShell : Shell
                                                        newsProviderItems.Clear();
                                                    });
 
-                ClientLorraRo webREF = new ClientLorraRo();
+                ClientPrinceStars webREF = new ClientPrinceStars();
 
                 List<string> pars = new List<string>();
                 string country = !string.IsNullOrEmpty(AppGlobal.UserSelectedCountryName)
@@ -490,7 +490,7 @@ public partial class AppShell : Shell
                 if (AppGlobal.IsInternetAvailable == false)
                 {
                     AppGlobal.DisplayAlert("No Internet", "You are not connected to the internet!", "Ok", "", AppPathType.MAIN
-                                    , LorraRoTheme.BLUE);
+                                    , PrinceStarsTheme.BLUE);
                 }
                 else
                 {
@@ -504,11 +504,11 @@ public partial class AppShell : Shell
                     Label m = new Label { HorizontalOptions = LayoutOptions.CenterAndExpand, Margin = 10 };
                     m.Text = "Retrieving... ";
 
-                    LorraRoProcessing processing = new LorraRoProcessing(40) { Margin = 10, WidthRequest = 50, HeightRequest = 50, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    PrinceStarsProcessing processing = new PrinceStarsProcessing(40) { Margin = 10, WidthRequest = 50, HeightRequest = 50, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
-                    LorraRoPopUp alert = new LorraRoPopUp(AppGlobal.AppMainPage, "Country Name", alertStack, LorraRoTheme.BLUE);
+                    PrinceStarsPopUp alert = new PrinceStarsPopUp(AppGlobal.AppMainPage, "Country Name", alertStack, PrinceStarsTheme.BLUE);
                     Picker countries = new Picker { HorizontalOptions = LayoutOptions.CenterAndExpand, BackgroundColor = Colors.Yellow };
-                    LorraRoButton b = new LorraRoButton(false, 50) { HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    PrinceStarsButton b = new PrinceStarsButton(false, 50) { HorizontalOptions = LayoutOptions.CenterAndExpand };
                     countries.IsVisible = false;
                     b.IsVisible = false;
                     // A valid choice stores the country, updates the tab image (lower case, spaces
@@ -553,7 +553,7 @@ public partial class AppShell : Shell
                                 {
                                     AppGlobal.DisplayAlert("Error!",
                                         "Please select country name", "Ok", "", AppPathType.MAIN
-                                        , LorraRoTheme.BLUE);
+                                        , PrinceStarsTheme.BLUE);
                                 }
                             }
 
@@ -578,7 +578,7 @@ public partial class AppShell : Shell
                         processing.IsAnimationPlaying = true;
                     });
 
-                    ClientLorraRo dbs = new ClientLorraRo();
+                    ClientPrinceStars dbs = new ClientPrinceStars();
 
                     // The request sends a single parameter, "50", to the country query.
                     List<string> pars = new List<string> { "50" };
@@ -630,7 +630,7 @@ public partial class AppShell : Shell
                             b.IsVisible = true;
                             b.ButtonWidth = 70;
                             b.Margin = 5;
-                            b.ButtonTheme = LorraRoTheme.GREEN;
+                            b.ButtonTheme = PrinceStarsTheme.GREEN;
 
                             // The preselection uses the upper-cased name. If no item matches
                             // exactly, SelectedIndex stays -1 and the first entry is chosen
@@ -653,14 +653,14 @@ public partial class AppShell : Shell
                                 "Unable to retrieve the list.\nPlease try after sometime.";
                             b.Text = "Close";
                             b.ImageSource = ImageSource.FromFile(AppGlobal.GetAppIconPath("cancel.png"));
-                            b.ButtonTheme = LorraRoTheme.RED;
+                            b.ButtonTheme = PrinceStarsTheme.RED;
                         });
                     }
                 }
             }
             catch (Exception ex)
             {
-                AppGlobal.DisplayAlert("", ex.ToString(), "Ok", "", AppPathType.MAIN, LorraRoTheme.BLUE);
+                AppGlobal.DisplayAlert("", ex.ToString(), "Ok", "", AppPathType.MAIN, PrinceStarsTheme.BLUE);
             }
         });
     }
@@ -674,7 +674,7 @@ public partial class AppShell : Shell
                 if (AppGlobal.IsInternetAvailable == false)
                 {
                     AppGlobal.DisplayAlert("No Internet", "You are not connected to the internet!", "Ok", "", AppPathType.MAIN
-                                    , LorraRoTheme.BLUE);
+                                    , PrinceStarsTheme.BLUE);
                 }
                 else
                 {
@@ -688,12 +688,12 @@ public partial class AppShell : Shell
                     Label m = new Label { HorizontalOptions = LayoutOptions.CenterAndExpand, Margin = 10 };
                     m.Text = "Retrieving... ";
 
-                    LorraRoProcessing processing = new LorraRoProcessing(40) { Margin = 10, WidthRequest = 50, HeightRequest = 50, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    PrinceStarsProcessing processing = new PrinceStarsProcessing(40) { Margin = 10, WidthRequest = 50, HeightRequest = 50, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
-                    LorraRoPopUp alert = new LorraRoPopUp(AppGlobal.AppMainPage, "Language", alertStack, LorraRoTheme.YELLOW);
+                    PrinceStarsPopUp alert = new PrinceStarsPopUp(AppGlobal.AppMainPage, "Language", alertStack, PrinceStarsTheme.YELLOW);
                     Picker languages = new Picker { HorizontalOptions = LayoutOptions.CenterAndExpand, BackgroundColor = Colors.Yellow };
 
-                    LorraRoButton b = new LorraRoButton(false, 50) { HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    PrinceStarsButton b = new PrinceStarsButton(false, 50) { HorizontalOptions = LayoutOptions.CenterAndExpand };
                     languages.IsVisible = false;
                     b.IsVisible = false;
                     // The popup closes before providers reload, and the reload then runs with the
@@ -738,7 +738,7 @@ public partial class AppShell : Shell
 
  
 
-                    ClientLorraRo dbs = new ClientLorraRo();
+                    ClientPrinceStars dbs = new ClientPrinceStars();
 
                     List<string> pars = new List<string>();
 
@@ -788,7 +788,7 @@ public partial class AppShell : Shell
                             b.IsVisible = true;
                             b.ButtonWidth = 70;
                             b.Margin = 5;
-                            b.ButtonTheme = LorraRoTheme.GREEN;
+                            b.ButtonTheme = PrinceStarsTheme.GREEN;
                             // A saved language is preselected. A stored value absent from the list
                             // falls back to the first entry.
                             if (!string.IsNullOrEmpty(AppGlobal.UserSelectedLanguage))
@@ -814,14 +814,14 @@ public partial class AppShell : Shell
                                 "Unable to retrieve the list of available languages.\nPlease try after sometime.";
                             b.Text = "Close";
                             b.ImageSource = ImageSource.FromFile(AppGlobal.GetAppIconPath("cancel.png"));
-                            b.ButtonTheme = LorraRoTheme.RED;
+                            b.ButtonTheme = PrinceStarsTheme.RED;
                         });
                     }
                 }
             }
             catch (Exception ex)
             {
-                AppGlobal.DisplayAlert("", ex.ToString(), "Ok", "", AppPathType.MAIN, LorraRoTheme.BLUE);
+                AppGlobal.DisplayAlert("", ex.ToString(), "Ok", "", AppPathType.MAIN, PrinceStarsTheme.BLUE);
             }
         });
     }

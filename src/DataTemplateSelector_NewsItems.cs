@@ -1,4 +1,4 @@
-using AppMainPage;
+using static HotNewsUpdates.AppMainPage;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Devices;
@@ -6,7 +6,7 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Graphics;
-using LorraRo;
+using PrinceStars;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -34,7 +34,7 @@ namespace HotNewsUpdates
                 await MainThread.InvokeOnMainThreadAsync(() => sharelink(title, link));
             }
         }
-        public LorraRoDataTemplate NormalItemTemplate { get; set; }
+        public PrinceStarsDataTemplate NormalItemTemplate { get; set; }
         /// <summary>
         /// Builds one card per news item. Ads get an ad template. Other items get a tall,
         /// single-column card when the screen is taller than it is wide, and a two-column card
@@ -113,7 +113,7 @@ namespace HotNewsUpdates
 
 
 
-                        ClientLorraRo clientLorraRo = new ClientLorraRo();
+                        ClientPrinceStars clientLorraRo = new ClientPrinceStars();
                         // URLs that do not start with "http" get "https:" added, as in
                         // protocol-relative links such as "//host/a.jpg". The fixed URL is written
                         // back to the item, so later uses see the full form.
@@ -132,7 +132,7 @@ namespace HotNewsUpdates
 
                         if (isdownloadsucceed == 1)
                         {
-                            AppGlobal.DisplayAlert("Image Saved", "Image location : " + sdcarddir, "Ok", "", AppPathType.None, LorraRoTheme.Light);
+                            AppGlobal.DisplayAlert("Image Saved", "Image location : " + sdcarddir, "Ok", "", AppPathType.None, PrinceStarsTheme.Light);
                         }
                         else
                         {
@@ -164,7 +164,7 @@ namespace HotNewsUpdates
                 {
                     StackLayout stackLayout = new StackLayout() { Padding = 2, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
-                    LorraRoAdvertisement gList_listview_banner = null;
+                    PrinceStarsAdvertisement gList_listview_banner = null;
                     // In portrait, screens wider than 400 device-independent units ask for a
                     // 400-wide banner, and narrower ones use the default banner size. Landscape
                     // uses a medium rectangle.
@@ -175,16 +175,16 @@ namespace HotNewsUpdates
                         // banner.
                         if (AppGlobal.ScreenDisplayWidth / AppGlobal.ScreenDisplayDensity > 400)
                         {
-                            gList_listview_banner = new LorraRoAdvertisement(AdDisplayType.Banner, 0, 400);
+                            gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 400);
                         }
                         else
                         {
-                            gList_listview_banner = new LorraRoAdvertisement(AdDisplayType.Banner, 0, 0);
+                            gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 0);
                         }
                     }
                     else
                     {
-                        gList_listview_banner = new LorraRoAdvertisement(AdDisplayType.MediumRectangle, 0, 0);
+                        gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.MediumRectangle, 0, 0);
                     }
                     stackLayout.Children.Add(gList_listview_banner.GetControl());
                     // The ad is requested after its control is in the layout, so the loaded ad has
@@ -237,7 +237,7 @@ namespace HotNewsUpdates
                                     {
                                         ((NewsItemC)item).ImageUrl = "https:" + ((NewsItemC)item).ImageUrl;
                                     }
-                                    ClientLorraRo clientLorraRo = new ClientLorraRo();
+                                    ClientPrinceStars clientLorraRo = new ClientPrinceStars();
                                     imagedata = await clientLorraRo.DownloadWebImageAsync(((NewsItemC)item).ImageUrl);
                                     // If the in-memory image download gives nothing, the file is
                                     // fetched to a temporary .jpg in the shared cache and read
@@ -469,7 +469,7 @@ namespace HotNewsUpdates
                                     {
                                         ((NewsItemC)item).ImageUrl = "https:" + ((NewsItemC)item).ImageUrl;
                                     }
-                                    ClientLorraRo clientLorraRo = new ClientLorraRo();
+                                    ClientPrinceStars clientLorraRo = new ClientPrinceStars();
                                     imagedata = await clientLorraRo.DownloadWebImageAsync(((NewsItemC)item).ImageUrl);
                                     if (imagedata == null)
                                     {

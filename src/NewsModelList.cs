@@ -1,4 +1,4 @@
-using LorraRo;
+using PrinceStars;
 
 namespace HotNewsUpdates
 {

@@ -1,0 +1,40 @@
+// Device stand-in: the Android names the shared code touches, for the net10.0 build only. The
+// Pictures folder lies under the device's data folder (setting DEVICE_DATA_DIR).
+namespace Android.OS
+{
+    public static class Environment
+    {
+        public static string DirectoryPictures = "Pictures";
+
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
+        {
+            string root = System.Environment.GetEnvironmentVariable("DEVICE_DATA_DIR");
+            if (string.IsNullOrEmpty(root))
+            {
+                root = System.IO.Path.Combine(AppContext.BaseDirectory, "device");
+            }
+            string path = System.IO.Path.Combine(root, "storage", type);
+            System.IO.Directory.CreateDirectory(path);
+            return new Java.IO.File(path);
+        }
+    }
+}
+
+namespace Java.IO
+{
+    public class File
+    {
+        public File(string path)
+        {
+            AbsolutePath = System.IO.Path.GetFullPath(path);
+        }
+
+        public string AbsolutePath { get; }
+    }
+}
+
+// Imported by CountrySettings2.xaml.Android.cs; nothing in them is used.
+namespace Android.Content { internal static class ContentNamespace { } }
+namespace Android.Content.PM { internal static class PMNamespace { } }
+namespace Android.Hardware.Camera2 { internal static class Camera2Namespace { } }
+namespace Android.Widget { internal static class WidgetNamespace { } }
