@@ -1,26 +1,82 @@
-// Stand-in for the PrinceStars framework's local database: state kept across restarts.
+// Stand-in for the PrinceStars framework's local database: state kept across restarts, held in one
+// JSON file in the app data folder.
+using System.Text.Json;
+
 namespace PrinceStars
 {
     public class AppDatabase
     {
-        public Task Update_UserSetUpCompletedStatus(bool done)
+        internal sealed class State
         {
-            throw new NotImplementedException();
+            public bool SetUpCompleted { get; set; }
+            public string UserSelectedCountryName { get; set; }
+            public string UserSelectedLanguage { get; set; } = "ENGLISH";
+            public string ServiceStatus { get; set; }
+            public string DeviceID { get; set; }
+            public string UserCountryName { get; set; } = "";
+            public string UserRegionName { get; set; } = "";
+            public string UserCityName { get; set; } = "";
         }
 
+        // Callers are on the thread pool as well as the main thread, so each read and each
+        // read-modify-write of the file happens under this lock.
+        static readonly object gate = new object();
+
+        static string FilePath
+        {
+            get { return Path.Combine(FileSystem.AppDataDirectory, "appdatabase.json"); }
+        }
+
+        static State Load()
+        {
+            return File.Exists(FilePath) ? JsonSerializer.Deserialize<State>(File.ReadAllText(FilePath)) : new State();
+        }
+
+        internal static T Read<T>(Func<State, T> get)
+        {
+            lock (gate)
+            {
+                return get(Load());
+            }
+        }
+
+        internal static void Change(Action<State> change)
+        {
+            lock (gate)
+            {
+                State state = Load();
+                change(state);
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(state));
+            }
+        }
+
+        public Task Update_UserSetUpCompletedStatus(bool done)
+        {
+            // The country known at set-up is kept as the user's country for later ad requests.
+            string country = AppGlobal.GetUserCountryName;
+            Change(s =>
+            {
+                s.SetUpCompleted = done;
+                s.UserCountryName = country;
+            });
+            return Task.CompletedTask;
+        }
+
+        // Encrypted, as the ad parameters send it.
         public Task<string> GetUserCountryName()
         {
-            throw new NotImplementedException();
+            return Task.FromResult(TextEncryption.Encrypt(Read(s => s.UserCountryName), AppGlobal.GetPassword));
         }
 
         public Task<string> GetUserRegionName()
         {
-            throw new NotImplementedException();
+            return Task.FromResult(Read(s => s.UserRegionName));
         }
 
         public Task<string> GetUserCityName()
         {
-            throw new NotImplementedException();
+            return Task.FromResult(Read(s => s.UserCityName));
         }
     }
 }

@@ -1,93 +1,244 @@
 // Stand-in for the PrinceStars framework: the client of the maker's news service (HTTP to the
 // configured addresses; the news service stand-in answers here).
 using System.Data;
+using System.Globalization;
+using System.Net.Http.Json;
 using PrinceStars.Models;
 
 namespace PrinceStars
 {
     public class ClientPrinceStars
     {
-        public Task<bool> ChangeToNextAvailableServiceServer()
+        static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        // Which configured address every client uses; moved on when a server stops answering.
+        static int current;
+        // Set by SwitchServer for this client only.
+        string switched;
+
+        // The service's wire form of a table: column names, then rows of text (null = DBNull).
+        class TableAnswer
         {
-            throw new NotImplementedException();
+            public List<string> Columns { get; set; }
+            public List<List<string>> Rows { get; set; }
+        }
+
+        string Address
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(switched))
+                {
+                    return switched.TrimEnd('/');
+                }
+                string[] all = PrinceStarsSettings.ServiceAddresses;
+                return all.Length == 0 ? "" : all[current % all.Length].TrimEnd('/');
+            }
+        }
+
+        public async Task<bool> ChangeToNextAvailableServiceServer()
+        {
+            switched = null;
+            string[] all = PrinceStarsSettings.ServiceAddresses;
+            for (int i = 1; i <= all.Length; i++)
+            {
+                int next = (current + i) % all.Length;
+                try
+                {
+                    // A quick probe, so a dead address does not hold the user up.
+                    using CancellationTokenSource cts = new CancellationTokenSource(TimeSpan.FromSeconds(3));
+                    using HttpResponseMessage r = await Http.GetAsync(all[next].TrimEnd('/') + "/ping", cts.Token);
+                    if (r.IsSuccessStatusCode)
+                    {
+                        current = next;
+                        return true;
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return false;
         }
 
         public Task<DataTable> GetActiveNewsProviders(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return PostTable("providers", parameters);
         }
 
         public Task<DataTable> GetNewsCountries(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return PostTable("countries", parameters);
         }
 
         public Task<DataTable> GetNewsLanguages(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return PostTable("languages", parameters);
         }
 
         public Task<DataTable> GetActiveNewsLinks(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return PostTable("links", parameters);
         }
 
         public Task<List<NewsItem>> NewsItemsBroadSearch(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return Post<List<NewsItem>>("broadsearch", parameters);
         }
 
         public Task<List<NewsItem>> SearchNewsItems(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return Post<List<NewsItem>>("search", parameters);
         }
 
-        public Task<string> ReadWebResponseStringAsync(string url, PrinceStars_FileTypes type)
+        public async Task<string> ReadWebResponseStringAsync(string url, PrinceStars_FileTypes type)
         {
-            throw new NotImplementedException();
+            try
+            {
+                return await Http.GetStringAsync(url);
+            }
+            catch
+            {
+                return "-11";
+            }
         }
 
         public void SwitchServer(PrinceStarsServers server, bool keep)
         {
-            throw new NotImplementedException();
+            switched = PrinceStarsSettings.Local2ServerAddress;
         }
 
         public Task<List<List<string>>> GetPrinceStarsTenAdvertisements(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return Post<List<List<string>>>("ads", parameters);
         }
 
         public Task<List<List<string>>> GetPrinceStarsFiveAdvertisements(List<string> parameters)
         {
-            throw new NotImplementedException();
+            return Post<List<List<string>>>("ads", parameters);
         }
 
-        public Task<int> DownloadLargeWebFileAsync(string url, string destPath, CancellationToken token, int bufferSize, Action<long, long> progress)
+        public async Task<int> DownloadLargeWebFileAsync(string url, string destPath, CancellationToken token, int bufferSize, Action<long, long> progress)
         {
-            throw new NotImplementedException();
+            try
+            {
+                using HttpResponseMessage r = await Http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, token);
+                r.EnsureSuccessStatusCode();
+                long total = r.Content.Headers.ContentLength ?? -1, done = 0;
+                Directory.CreateDirectory(Path.GetDirectoryName(destPath));
+                using Stream source = await r.Content.ReadAsStreamAsync(token);
+                using FileStream target = File.Create(destPath);
+                byte[] block = new byte[bufferSize];
+                int read;
+                while ((read = await source.ReadAsync(block, token)) > 0)
+                {
+                    await target.WriteAsync(block.AsMemory(0, read), token);
+                    done += read;
+                    progress?.Invoke(done, total);
+                }
+                return 1;
+            }
+            catch
+            {
+                return 0;
+            }
         }
 
-        public Task<byte[]> DownloadWebImageAsync(string url)
+        public async Task<byte[]> DownloadWebImageAsync(string url)
         {
-            throw new NotImplementedException();
+            try
+            {
+                return await Http.GetByteArrayAsync(url);
+            }
+            catch
+            {
+                return null;
+            }
         }
 
         // Framework-internal: the start-up check's product status (lowest version allowed, disabled).
         public Task<DataTable> GetProductStatus(string productId, string version)
         {
-            throw new NotImplementedException();
+            return WithRetry(() => GetTable("/api/product?id=" + Uri.EscapeDataString(productId) + "&version=" + Uri.EscapeDataString(version)));
         }
 
         // Framework-internal: the service's messages for this product (the Communique page).
         public Task<DataTable> GetCommuniques(string productId)
         {
-            throw new NotImplementedException();
+            return WithRetry(() => GetTable("/api/communiques?id=" + Uri.EscapeDataString(productId)));
         }
 
         // Framework-internal: a system file (logos) from the service's file endpoint; 1 = success.
-        public Task<int> DownloadSystemFile(string fileName, string destPath)
+        public async Task<int> DownloadSystemFile(string fileName, string destPath)
         {
-            throw new NotImplementedException();
+            string url = "/files/" + Uri.EscapeDataString(fileName);
+            int done = await DownloadLargeWebFileAsync(Address + url, destPath, default, 65536, null);
+            if (done != 1 && await ChangeToNextAvailableServiceServer())
+            {
+                done = await DownloadLargeWebFileAsync(Address + url, destPath, default, 65536, null);
+            }
+            return done;
+        }
+
+        // The framework's own calls retry once on the next server, as the app does for its calls.
+        async Task<T> WithRetry<T>(Func<Task<T>> call) where T : class
+        {
+            return await call() ?? (await ChangeToNextAvailableServiceServer() ? await call() : null);
+        }
+
+        async Task<T> Post<T>(string call, List<string> parameters) where T : class
+        {
+            try
+            {
+                using HttpResponseMessage r = await Http.PostAsJsonAsync(Address + "/api/" + call, parameters);
+                return r.IsSuccessStatusCode ? await r.Content.ReadFromJsonAsync<T>() : null;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        async Task<DataTable> PostTable(string call, List<string> parameters)
+        {
+            return ToTable(await Post<TableAnswer>(call, parameters));
+        }
+
+        async Task<DataTable> GetTable(string path)
+        {
+            try
+            {
+                return ToTable(await Http.GetFromJsonAsync<TableAnswer>(Address + path));
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        static DataTable ToTable(TableAnswer answer)
+        {
+            if (answer == null)
+            {
+                return null;
+            }
+            DataTable table = new DataTable();
+            foreach (string name in answer.Columns)
+            {
+                // The app reads MODIFIEDON with Convert.ToDateTime; every other column is text.
+                table.Columns.Add(name, name == "MODIFIEDON" ? typeof(DateTime) : typeof(string));
+            }
+            foreach (List<string> row in answer.Rows)
+            {
+                DataRow r = table.NewRow();
+                for (int i = 0; i < row.Count; i++)
+                {
+                    r[i] = row[i] == null ? DBNull.Value
+                        : table.Columns[i].DataType == typeof(DateTime) ? DateTime.Parse(row[i], CultureInfo.InvariantCulture)
+                        : row[i];
+                }
+                table.Rows.Add(r);
+            }
+            return table;
         }
     }
 }

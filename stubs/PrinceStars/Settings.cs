@@ -5,7 +5,11 @@ using System.Text.Json;
 
 namespace PrinceStars
 {
+#if NEWSSERVICE
+    internal static class PrinceStarsSettings
+#else
     public static class PrinceStarsSettings
+#endif
     {
         static Dictionary<string, string> values;
 

@@ -1,0 +1,85 @@
+using System.Net;
+using System.Net.Sockets;
+using Device;
+using Microsoft.AspNetCore.Builder;
+
+namespace HotNewsUpdates.Tests
+{
+    // Starts the news service stand-in on free loopback ports with a copy of its data folder (a test
+    // may edit the copy first), points the settings at it and starts the app on a device with a fresh
+    // data folder.
+    public sealed class TestHost : IDisposable
+    {
+        readonly string root = Path.Combine(Path.GetTempPath(), "hnu-" + Guid.NewGuid().ToString("N"));
+        readonly string culture;
+        WebApplication server;
+
+        TestHost(string culture)
+        {
+            this.culture = culture;
+        }
+
+        public string ServiceData => Path.Combine(root, "service");
+        public string DeviceData => Path.Combine(root, "device");
+        public string[] Urls { get; private set; }
+        public PhoneDevice Device { get; private set; }
+
+        public static TestHost Start(Action<string> editServiceData = null, string culture = "en-IN")
+        {
+            var host = new TestHost(culture);
+            Copy(Path.Combine(AppContext.BaseDirectory, "data"), host.ServiceData);
+            editServiceData?.Invoke(host.ServiceData);
+            host.Urls = FreePorts(3).Select(p => $"http://127.0.0.1:{p}").ToArray();
+            host.server = NewsService.NewsServer.Build(host.Urls, host.ServiceData);
+            host.server.StartAsync().GetAwaiter().GetResult();
+            Environment.SetEnvironmentVariable("PRINCESTARS_Local2ServerAddress", host.Urls[2]);
+            Environment.SetEnvironmentVariable("PRINCESTARS_WebSiteURL", host.Urls[0] + "/site");
+            host.StartDevice();
+            return host;
+        }
+
+        // Closes the app and starts it again on the same device data (a later start).
+        public void Restart()
+        {
+            Device.Dispose();
+            StartDevice();
+        }
+
+        void StartDevice()
+        {
+            Device = PhoneDevice.Start(new DeviceOptions
+            {
+                DataDir = DeviceData,
+                Culture = culture,
+                ServiceAddresses = string.Join(";", Urls)
+            });
+        }
+
+        public void Dispose()
+        {
+            Device?.Dispose();
+            server?.StopAsync().GetAwaiter().GetResult();
+            try { Directory.Delete(root, true); } catch (IOException) { }
+        }
+
+        static IEnumerable<int> FreePorts(int count)
+        {
+            var listeners = Enumerable.Range(0, count).Select(_ => new TcpListener(IPAddress.Loopback, 0)).ToList();
+            listeners.ForEach(l => l.Start());
+            var ports = listeners.Select(l => ((IPEndPoint)l.LocalEndpoint).Port).ToList();
+            listeners.ForEach(l => l.Stop());
+            return ports;
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+        }
+    }
+}
