@@ -4,7 +4,7 @@ namespace Android.OS
 {
     public static class Environment
     {
-        public static string DirectoryPictures = "Pictures";
+        public static readonly string DirectoryPictures = "Pictures";
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {

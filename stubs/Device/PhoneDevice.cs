@@ -147,13 +147,22 @@ namespace Device
 
         void OnPopupsChanged(object sender, EventArgs e)
         {
-            loop.Post(_ =>
+            // At once when opened on the main thread, so a popup's animations find their context.
+            SendOrPostCallback give = _ =>
             {
                 foreach (var popup in Popup.OpenPopups)
                 {
                     GiveHandler(popup);
                 }
-            }, null);
+            };
+            if (loop.IsMainThread)
+            {
+                give(null);
+            }
+            else
+            {
+                loop.Post(give, null);
+            }
         }
 
         void Print(string line)

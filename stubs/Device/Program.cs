@@ -19,6 +19,9 @@ namespace Device
             Microsoft.AspNetCore.Builder.WebApplication server = null;
             if (addresses.Length > 0 && !Answers(new Uri(addresses[0])))
             {
+                // The service's log would mix with the text screen; warnings and errors still show.
+                Environment.SetEnvironmentVariable("Logging__LogLevel__Default",
+                    Environment.GetEnvironmentVariable("Logging__LogLevel__Default") ?? "Warning");
                 string urls = Environment.GetEnvironmentVariable("NEWSSERVICE_URLS");
                 string data = Environment.GetEnvironmentVariable("NEWSSERVICE_DATA");
                 server = newsservice::NewsService.NewsServer.Build(

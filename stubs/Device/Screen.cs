@@ -103,7 +103,7 @@ namespace Device
                 case Picker p:
                     string chosen = p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "";
                     Add(p, string.IsNullOrEmpty(p.Title) ? chosen : p.Title, depth,
-                        $"picker {p.Title}: {chosen} {{ {string.Join(" | ", p.Items)} }}");
+                        $"picker{(string.IsNullOrEmpty(p.Title) ? "" : " " + p.Title)}: {chosen} {{ {string.Join(" | ", p.Items)} }}");
                     return;
                 case Image img:
                     string name = ImageName(img.Source);
@@ -129,7 +129,7 @@ namespace Device
                     ShowList(list, depth);
                     return;
                 case SwipeView swipe:
-                    Add(swipe, null, depth, $"swipe: left {SwipeText(swipe.LeftItems)} | right {SwipeText(swipe.RightItems)}");
+                    Add(swipe, null, depth, "swipe:" + SwipeText(" left ", swipe.LeftItems) + SwipeText(" right ", swipe.RightItems));
                     break;
                 case RefreshView refresh:
                     Add(refresh, null, depth, refresh.IsRefreshing ? "refresh (refreshing)" : "refresh");
@@ -208,7 +208,7 @@ namespace Device
             _ => "picture"
         };
 
-        static string SwipeText(SwipeItems items) =>
-            string.Join(", ", items?.OfType<SwipeItem>().Select(i => i.Text) ?? Enumerable.Empty<string>());
+        static string SwipeText(string side, SwipeItems items) =>
+            items?.Count > 0 ? side + string.Join(", ", items.OfType<SwipeItem>().Select(i => i.Text)) : "";
     }
 }

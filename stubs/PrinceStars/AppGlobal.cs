@@ -33,7 +33,7 @@ namespace PrinceStars
             DataTable answer = Task.Run(() => new ClientPrinceStars().GetProductStatus(productId, version)).GetAwaiter().GetResult();
             if (answer == null)
             {
-                return InitialisationStatus.Completed;
+                return InitialisationStatus.FromName(AppDatabase.Read(s => s.ServiceStatus)) ?? InitialisationStatus.Completed;
             }
             InitialisationStatus status;
             if (answer.Rows.Count == 0 || answer.Rows[0]["DISABLED"].ToString() == "1")
@@ -42,7 +42,7 @@ namespace PrinceStars
                 status = InitialisationStatus.AppDisabled;
             }
             else if (!Version.TryParse(answer.Rows[0]["MINVERSION"].ToString(), out Version lowest)
-                || !Version.TryParse(version, out Version current) || current < lowest && false)
+                || !Version.TryParse(version, out Version current) || current < lowest)
             {
                 status = InitialisationStatus.VersionExpired;
             }
