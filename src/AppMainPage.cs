@@ -351,8 +351,8 @@ namespace HotNewsUpdates
             readcategories();
         }
         /// <summary>
-        /// Loads a publisher's feed settings. It does nothing when NewsProviderId is empty, which
-        /// is how the constructor and ShowDefaultUserSpecificNewsItems call it. The call only sets
+        /// Loads a publisher's feed settings. When NewsProviderId is empty, as the constructor and
+        /// ShowDefaultUserSpecificNewsItems call it, the default feed is loaded instead. The call only sets
         /// TitleText and the decrypted feed fields for the first row in category 13, and then
         /// starts RetrieveNewsItems.
         /// </summary>
@@ -553,6 +553,12 @@ namespace HotNewsUpdates
                         }
                     }
                 });
+            }
+            else
+            {
+                // No publisher chosen: the default feed of the country and language is shown.
+                currentNewsProviderName = "";
+                RetrieveNewsItems();
             }
         }
         /// <summary>

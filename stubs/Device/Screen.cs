@@ -113,7 +113,7 @@ namespace Device
                     }
                     return;
                 case WebView web:
-                    string url = web.Source is UrlWebViewSource u ? u.Url : web.Source != null ? "html" : "";
+                    string url = web.Source is UrlWebViewSource u ? u.Url : web.Source is HtmlWebViewSource h ? h.Html : "";
                     Add(web, url, depth, $"web {url}");
                     return;
                 case ProgressBar bar:

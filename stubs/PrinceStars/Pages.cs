@@ -82,12 +82,7 @@ namespace PrinceStars
             ShowProcessing();
             Task.Run(async () =>
             {
-                var client = new ClientPrinceStars();
-                DataTable dt = await client.GetCommuniques(AppGlobal.GetProductID());
-                if (dt == null && await client.ChangeToNextAvailableServiceServer())
-                {
-                    dt = await client.GetCommuniques(AppGlobal.GetProductID());
-                }
+                DataTable dt = await new ClientPrinceStars().GetCommuniques(AppGlobal.GetProductID());
                 MainThread.BeginInvokeOnMainThread(() => Show(dt));
                 StopProcessing();
             });

@@ -6,6 +6,7 @@ using System.Text.Json.Nodes;
 using Device;
 using Microsoft.AspNetCore.Builder;
 using NewsService;
+using PrinceStars;
 
 namespace HotNewsUpdates.Tests
 {
@@ -103,14 +104,24 @@ namespace HotNewsUpdates.Tests
             Assert.DoesNotContain(Logo, phone.WaitFor(Instruction));
         }
 
+        // Job 2: a later start with this version allowed.
         [Fact]
-        public async Task AllowedVersionShowsSetUpWithLogo()
+        public async Task LaterStartShowsSetUpWithLogoAndResetsCountry()
         {
             await using Service service = await Service.Start();
             string dir = NewDir();
             SetUp(dir, service.Url);
             using PhoneDevice phone = Start(dir, service.Url);
             Assert.Contains(Logo, phone.WaitFor(Instruction));
+            // Start again sets the device's country and English over what was chosen since.
+            phone.OnMain(() => AppGlobal.UserSelectedCountryName = "World");
+            phone.OnMain(() => AppGlobal.UserSelectedLanguage = "HINDI");
+            phone.Send("tap Continue");
+            phone.WaitFor("[CountrySettings]");
+            phone.Send("tap Start");
+            phone.WaitFor("[AppMainPage]");
+            Assert.Equal("INDIA", phone.OnMain(() => AppGlobal.UserSelectedCountryName));
+            Assert.Equal("ENGLISH", phone.OnMain(() => AppGlobal.UserSelectedLanguage));
         }
 
         [Theory]
