@@ -87,6 +87,7 @@ namespace Device
             window.DescendantAdded += (s, e) =>
             {
                 if (e.Element is Page) { Realize(); }
+                if (e.Element is WebView web) { Browse(web); }
             };
             window.PropertyChanged += (s, e) =>
             {
@@ -135,6 +136,37 @@ namespace Device
                 }
             }
             GiveHandler(TopPage());
+        }
+
+        // A phone's web view loads its source and reports the navigation; a page that does not
+        // answer counts as a failure.
+        void Browse(WebView web)
+        {
+            async void Load()
+            {
+                var source = web.Source;
+                string url = source is UrlWebViewSource u ? u.Url : "";
+                ((IWebViewController)web).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url));
+                var result = WebNavigationResult.Success;
+                if (url != "")
+                {
+                    try
+                    {
+                        using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+                        (await http.GetAsync(url)).EnsureSuccessStatusCode();
+                    }
+                    catch (Exception)
+                    {
+                        result = WebNavigationResult.Failure;
+                    }
+                }
+                loop.Post(_ => ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result)), null);
+            }
+            web.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(WebView.Source)) { Load(); }
+            };
+            if (web.Source != null) { Load(); }
         }
 
         void GiveHandler(VisualElement e)

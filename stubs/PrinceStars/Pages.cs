@@ -22,10 +22,8 @@ namespace PrinceStars
         public InitialSetUp(bool passwordReset, string logo, string text, object account, InitialSetUpInstructions instructions)
         {
             var stack = new VerticalStackLayout { Padding = 20, Spacing = 15 };
-            if (!string.IsNullOrEmpty(logo))
-            {
-                stack.Children.Add(new Image { Source = logo, WidthRequest = 150, HeightRequest = 150 });
-            }
+            // Without the product's logo the framework's own is shown.
+            stack.Children.Add(new Image { Source = string.IsNullOrEmpty(logo) ? "logo.png" : logo, WidthRequest = 150, HeightRequest = 150 });
             foreach (string line in instructions.Instructions)
             {
                 stack.Children.Add(new Label { Text = line, FontSize = 18, HorizontalTextAlignment = TextAlignment.Center });

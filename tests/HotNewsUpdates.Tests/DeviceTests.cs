@@ -13,6 +13,7 @@ namespace HotNewsUpdates.Tests
             using var host = TestHost.Start();
             string screen = host.Device.WaitFor("Easy to share any health update to anyone");
             Assert.Contains("[InitialSetUp]", screen);
+            Assert.Contains("[image logo.png]", screen);
             Assert.Contains("Get the latest health updates in one place", screen);
             Assert.Contains("Search for any current health news for instant updates", screen);
             Assert.Null(host.Device.OnMain(() => AppGlobal.UserSelectedCountryName));

@@ -13,16 +13,11 @@ namespace HotNewsUpdates.Tests
         const string First = "Diabetes care: doctors issue advice";
         const string Repeated = "Heart-friendly diet lowers risk, study finds";
 
-        // Set-up as a user goes through it; the first page is 50 items and 10 ad slots.
+        // Set-up, then the default feed's first page: 50 items and 10 ad slots.
         static PhoneDevice ToFeed(TestHost host, string rows = "list (60 rows)")
         {
-            PhoneDevice device = host.Device;
-            device.WaitFor("Continue");
-            device.Send("tap Continue");
-            device.WaitFor("Start");
-            device.Send("tap Start");
-            device.WaitFor(rows);
-            return device;
+            host.SetUp().WaitFor(rows);
+            return host.Device;
         }
 
         // The list rows in screen order: a card holds its swipe line, an ad slot shows nothing.
@@ -58,11 +53,7 @@ namespace HotNewsUpdates.Tests
         public void FeedIsSortedByTimeNotByArrivalAndKeepsARepeatedTitleOnce()
         {
             // The service orders by date text, so a later zone puts this older copy first.
-            using var host = TestHost.Start(data =>
-            {
-                string items = Path.Combine(data, "items.json");
-                File.WriteAllText(items, File.ReadAllText(items).Replace("\"2025-06-21T00:00:00Z\"", "\"2025-07-01T01:00:00+09:00\""));
-            });
+            using var host = TestHost.Start(data => TestHost.Edit(Path.Combine(data, "items.json"), "\"2025-06-21T00:00:00Z\"", "\"2025-07-01T01:00:00+09:00\""));
             string screen = ToFeed(host, "list (58 rows)").Send("wait 300");
             List<string> rows = Rows(screen);
             Assert.Contains(First, rows[0]);
@@ -93,7 +84,9 @@ namespace HotNewsUpdates.Tests
         {
             using var host = TestHost.Start();
             PhoneDevice device = ToFeed(host);
-            string card = Rows(device.WaitFor("[image ghw.png]"))[0];
+            // Another Global Health Wire card may show its logo first; the first card shows its
+            // picture before its logo.
+            string card = Rows(TestHost.Until(device.Screen, s => Rows(s).FirstOrDefault()?.Contains("[image ghw.png]") == true))[0];
             Assert.Contains(First, card);
             Assert.Contains("Global report on diabetes care; doctors issue advice.", card);
             string date = new DateTime(2025, 6, 30, 18, 0, 0, DateTimeKind.Utc).ToLocalTime().ToString("d-MMM-yyyy hh:mm tt", new CultureInfo("en-IN"));
@@ -112,12 +105,13 @@ namespace HotNewsUpdates.Tests
             string link = Regex.Match(screen, @"web (http\S+/story/23)").Groups[1].Value;
             Assert.NotEmpty(link);
             Assert.Contains("progress", screen);
-            // The share tab and the title-bar share button.
-            foreach (Match share in Regex.Matches(screen, @"(\d+) +\[image share\.png\]"))
+            // The share tab and the title-bar share button, each by its number on a fresh screen:
+            // the page renumbers as it loads.
+            for (int i = 0; i < 2; i++)
             {
-                device.Send("tap " + share.Groups[1].Value);
+                device.Send("tap " + Regex.Matches(device.Screen(), @"(\d+) +\[image share\.png\]")[i].Groups[1].Value);
             }
-            Assert.Equal(2, Count(device.WaitForOutput($"SHARE {First} | {link}"), $"SHARE {First} | {link}"));
+            TestHost.Until(() => device.Output, o => Count(o, $"SHARE {First} | {link}") == 2);
 
             device.Send("back");
             device.WaitFor("[AppMainPage]");

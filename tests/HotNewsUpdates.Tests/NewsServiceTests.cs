@@ -1,6 +1,4 @@
 using System.Data;
-using System.Net;
-using System.Net.Sockets;
 using NewsService;
 using PrinceStars;
 using PrinceStars.Models;
@@ -11,21 +9,12 @@ namespace HotNewsUpdates.Tests
     [Collection("Device")]
     public class NewsServiceTests
     {
-        static string FreeAddress()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return "http://127.0.0.1:" + port;
-        }
-
         static string Enc(string s) => TextEncryption.Encrypt(s, AppGlobal.GetPassword);
 
         // Runs the test against a service on a free port, with the client pointed at the given addresses.
         static async Task WithService(Func<string, Task> test)
         {
-            string live = FreeAddress();
+            string live = TestHost.FreeAddresses(1)[0];
             string saved = Environment.GetEnvironmentVariable("PRINCESTARS_ServiceAddresses");
             var app = NewsServer.Build(new[] { live }, Path.Combine(AppContext.BaseDirectory, "data"));
             await app.StartAsync();
@@ -47,7 +36,7 @@ namespace HotNewsUpdates.Tests
             ClientPrinceStars client = new ClientPrinceStars();
             // With only the live address, moving on lands on it: the shared index is now 0.
             Assert.True(await client.ChangeToNextAvailableServiceServer());
-            string dead = FreeAddress();
+            string dead = TestHost.FreeAddresses(1)[0];
             Environment.SetEnvironmentVariable("PRINCESTARS_ServiceAddresses", dead + ";" + live);
 
             Assert.Null(await client.GetNewsCountries(new List<string> { "50" }));

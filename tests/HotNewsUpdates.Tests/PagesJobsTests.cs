@@ -11,7 +11,7 @@ namespace HotNewsUpdates.Tests
         public void BottomTabsOpenMessagesPublishersShareAndAbout()
         {
             using var host = TestHost.Start();
-            PhoneDevice d = ToMainPage(host);
+            PhoneDevice d = host.SetUp();
 
             d.Send("tap Communique.png");
             Assert.Contains("New publishers added", d.WaitFor("Welcome to Health Updates"));
@@ -43,7 +43,7 @@ namespace HotNewsUpdates.Tests
         public void FlyoutHeaderOpensAboutAndFooterComposesFeedback()
         {
             using var host = TestHost.Start();
-            PhoneDevice d = ToMainPage(host);
+            PhoneDevice d = host.SetUp();
 
             d.Send("flyout");
             d.Send("tap producticon.png");
@@ -54,17 +54,6 @@ namespace HotNewsUpdates.Tests
             d.Send("flyout");
             d.Send("tap support@healthnews.example");
             d.WaitForOutput("EMAIL support@healthnews.example | Health Updates Ver:1.0.0- FeedBack (Android)");
-        }
-
-        static PhoneDevice ToMainPage(TestHost host)
-        {
-            PhoneDevice d = host.Device;
-            d.WaitFor("Continue");
-            d.Send("tap Continue");
-            d.WaitFor("Start");
-            d.Send("tap Start");
-            d.WaitFor("[AppMainPage]");
-            return d;
         }
     }
 }

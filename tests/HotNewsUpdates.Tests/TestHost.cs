@@ -29,13 +29,31 @@ namespace HotNewsUpdates.Tests
             var host = new TestHost(culture);
             Copy(Path.Combine(AppContext.BaseDirectory, "data"), host.ServiceData);
             editServiceData?.Invoke(host.ServiceData);
-            host.Urls = FreePorts(3).Select(p => $"http://127.0.0.1:{p}").ToArray();
+            host.Urls = FreeAddresses(3);
             host.server = NewsService.NewsServer.Build(host.Urls, host.ServiceData);
             host.server.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("PRINCESTARS_Local2ServerAddress", host.Urls[2]);
             Environment.SetEnvironmentVariable("PRINCESTARS_WebSiteURL", host.Urls[0] + "/site");
             host.StartDevice();
             return host;
+        }
+
+        // Goes through set-up as a user does, ending on the main page; a later start finds it saved.
+        public PhoneDevice SetUp()
+        {
+            Device.WaitFor("Continue");
+            Device.Send("tap Continue");
+            Device.WaitFor("[CountrySettings]");
+            Device.Send("tap Start");
+            Device.WaitFor("[AppMainPage]");
+            return Device;
+        }
+
+        // Leaves the service's addresses unanswered, as when the phone cannot reach it.
+        public void StopService()
+        {
+            server.StopAsync().GetAwaiter().GetResult();
+            server = null;
         }
 
         // Closes the app and starts it again on the same device data (a later start).
@@ -62,13 +80,33 @@ namespace HotNewsUpdates.Tests
             try { Directory.Delete(root, true); } catch (IOException) { }
         }
 
-        static IEnumerable<int> FreePorts(int count)
+        // WaitFor with a test of the whole screen (or output), for what one piece of text cannot tell.
+        public static string Until(Func<string> read, Func<string, bool> done)
+        {
+            for (DateTime end = DateTime.UtcNow.AddSeconds(20); ; Thread.Sleep(100))
+            {
+                string s = read();
+                if (done(s))
+                {
+                    return s;
+                }
+                if (DateTime.UtcNow > end)
+                {
+                    throw new TimeoutException(s);
+                }
+            }
+        }
+
+        public static void Edit(string file, string from, string to) => File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
+
+        // Loopback addresses on ports nothing listens on; all are held open together so they differ.
+        public static string[] FreeAddresses(int count)
         {
             var listeners = Enumerable.Range(0, count).Select(_ => new TcpListener(IPAddress.Loopback, 0)).ToList();
             listeners.ForEach(l => l.Start());
-            var ports = listeners.Select(l => ((IPEndPoint)l.LocalEndpoint).Port).ToList();
+            string[] urls = listeners.Select(l => "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port).ToArray();
             listeners.ForEach(l => l.Stop());
-            return ports;
+            return urls;
         }
 
         static void Copy(string from, string to)
