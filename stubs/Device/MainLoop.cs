@@ -21,7 +21,7 @@ namespace Device
                 foreach (var (call, state) in queue.GetConsumingEnumerable())
                 {
                     // An exception escaping to the loop would end the app on a phone; here it is
-                    // printed and the loop goes on, so the rest of the session can be seen.
+                    // printed and the loop goes on, so the rest of the run can be seen.
                     try { call(state); }
                     catch (Exception e) { crashed(e); }
                 }
