@@ -13,10 +13,11 @@ namespace HotNewsUpdates.Tests
         const string First = "Diabetes care: doctors issue advice";
         const string Repeated = "Heart-friendly diet lowers risk, study finds";
 
-        // Set-up, then the default feed's first page: 50 items and 10 ad slots.
+        // Set-up, then the default feed's first page (50 items and 10 ad slots), fully loaded: a
+        // reload asked for while one runs is dropped by the app.
         static PhoneDevice ToFeed(TestHost host, string rows = "list (60 rows)")
         {
-            host.SetUp().WaitFor(rows);
+            TestHost.Until(host.SetUp().Screen, s => s.Contains(rows) && !s.Contains("(busy)"));
             return host.Device;
         }
 
