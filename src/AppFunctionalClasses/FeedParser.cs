@@ -54,28 +54,25 @@ namespace HotNewsUpdates.AppFunctionalClasses
                 return null;
             }
             FeedType type;
-            IEnumerable<XElement> items;
             switch (root.Name.LocalName)
             {
                 case "rss":
                     type = FeedType.RSS;
-                    items = root.Descendants().Where(e => e.Name.LocalName == itemElement);
                     break;
                 case "RDF":
-                    // RSS 1.0 items are children of rdf:RDF, not of the channel.
                     type = FeedType.RDF;
-                    items = root.Elements().Where(e => e.Name.LocalName == itemElement);
                     break;
                 case "feed":
                     // Atom items are always entries, whatever name the caller asks for.
                     type = FeedType.Atom;
-                    items = root.Elements().Where(e => e.Name.LocalName == "entry");
+                    itemElement = "entry";
                     break;
                 default:
                     return null;
             }
+            // Items at any depth: RSS 2.0 keeps them in the channel, RDF and Atom beside it.
             List<NewsItem> news = new List<NewsItem>();
-            foreach (XElement item in items)
+            foreach (XElement item in root.Descendants().Where(e => e.Name.LocalName == itemElement))
             {
                 string text = Read(item, content);
                 news.Add(new NewsItem

@@ -8,12 +8,8 @@ namespace Android.OS
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
-            string root = System.Environment.GetEnvironmentVariable("DEVICE_DATA_DIR");
-            if (string.IsNullOrEmpty(root))
-            {
-                root = System.IO.Path.Combine(AppContext.BaseDirectory, "device");
-            }
-            string path = System.IO.Path.Combine(root, "storage", type);
+            // The device always sets it before the app starts.
+            string path = System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("DEVICE_DATA_DIR"), "storage", type);
             System.IO.Directory.CreateDirectory(path);
             return new Java.IO.File(path);
         }

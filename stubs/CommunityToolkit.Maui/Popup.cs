@@ -15,13 +15,8 @@ namespace CommunityToolkit.Maui.Views
 
         public static event EventHandler OpenPopupsChanged;
 
-        public Page Parent_Page { get; private set; }
-
-        public event EventHandler Closed;
-
-        internal Task<object> Open(Page page)
+        internal Task<object> Open()
         {
-            Parent_Page = page;
             closing = new TaskCompletionSource<object>(TaskCreationOptions.RunContinuationsAsynchronously);
             lock (openPopups) { openPopups.Add(this); }
             OpenPopupsChanged?.Invoke(this, EventArgs.Empty);
@@ -37,16 +32,15 @@ namespace CommunityToolkit.Maui.Views
                 return;
             }
             OpenPopupsChanged?.Invoke(this, EventArgs.Empty);
-            Closed?.Invoke(this, EventArgs.Empty);
-            closing?.TrySetResult(result);
+            closing.TrySetResult(result);
         }
     }
 
     public static class PopupExtensions
     {
-        public static Task<object> ShowPopupAsync(this Page page, Popup popup, CancellationToken token = default)
+        public static Task<object> ShowPopupAsync(this Page page, Popup popup)
         {
-            return popup.Open(page);
+            return popup.Open();
         }
     }
 }

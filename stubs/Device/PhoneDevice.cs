@@ -14,7 +14,7 @@ namespace Device
     public sealed class DeviceOptions
     {
         public string DataDir { get; set; }
-        public string Culture { get; set; } = "en-IN";
+        public string Culture { get; set; }
         public string ServiceAddresses { get; set; }
 
         // Also write everything printed to the console (the program's text screen).
@@ -68,7 +68,7 @@ namespace Device
         {
             // Internal, as the platform's own: MainThread asks the loop.
             typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic)
-                .Invoke(null, new object[] { (Func<bool>)(() => loop.IsMainThread), (Action<Action>)(a => loop.Post(_ => a(), null)) });
+                .Invoke(null, new object[] { (Func<bool>)(() => loop.IsMainThread), (Action<Action>)(a => loop.Dispatch(a)) });
             DispatcherProvider.SetCurrent(loop);
 
             MauiApp mauiApp = HotNewsUpdates.MauiProgram.CreateMauiApp();
@@ -118,22 +118,18 @@ namespace Device
                         }
                     };
                 }
-                var content = shell.CurrentItem?.CurrentItem?.CurrentItem;
-                if (content != null)
+                if (shell.CurrentItem?.CurrentItem is ShellSection section)
                 {
-                    ((IShellContentController)content).GetOrCreateContent();
+                    ((IShellContentController)section.CurrentItem)?.GetOrCreateContent();
+                    foreach (var page in section.Stack)
+                    {
+                        GiveHandler(page);
+                    }
                 }
             }
             foreach (var page in window.Navigation.ModalStack)
             {
                 GiveHandler(page);
-            }
-            if (window.Page is Shell s2 && s2.CurrentItem?.CurrentItem is ShellSection section)
-            {
-                foreach (var page in section.Stack)
-                {
-                    GiveHandler(page);
-                }
             }
             GiveHandler(TopPage());
         }
@@ -180,21 +176,13 @@ namespace Device
         void OnPopupsChanged(object sender, EventArgs e)
         {
             // At once when opened on the main thread, so a popup's animations find their context.
-            SendOrPostCallback give = _ =>
+            MainThread.BeginInvokeOnMainThread(() =>
             {
                 foreach (var popup in Popup.OpenPopups)
                 {
                     GiveHandler(popup);
                 }
-            };
-            if (loop.IsMainThread)
-            {
-                give(null);
-            }
-            else
-            {
-                loop.Post(give, null);
-            }
+            });
         }
 
         void Print(string line)
@@ -210,21 +198,21 @@ namespace Device
 
         public string WaitFor(string text, int timeoutMs = 20000)
         {
-            return Until(() => Screen(), s => s.Contains(text, StringComparison.OrdinalIgnoreCase), timeoutMs, text);
+            return Until(Screen, text, timeoutMs);
         }
 
         public string WaitForOutput(string text, int timeoutMs = 20000)
         {
-            return Until(() => Output, s => s.Contains(text, StringComparison.OrdinalIgnoreCase), timeoutMs, text);
+            return Until(() => Output, text, timeoutMs);
         }
 
-        static string Until(Func<string> read, Func<string, bool> done, int timeoutMs, string text)
+        static string Until(Func<string> read, string text, int timeoutMs)
         {
             var deadline = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             while (true)
             {
                 string s = read();
-                if (done(s))
+                if (s.Contains(text, StringComparison.OrdinalIgnoreCase))
                 {
                     return s;
                 }

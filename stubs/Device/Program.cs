@@ -13,7 +13,6 @@ namespace Device
         public static async Task<int> Main(string[] args)
         {
             string dataDir = Environment.GetEnvironmentVariable("DEVICE_DATA_DIR");
-            string culture = Environment.GetEnvironmentVariable("DEVICE_CULTURE");
             string[] addresses = PrinceStarsSettings.ServiceAddresses;
 
             Microsoft.AspNetCore.Builder.WebApplication server = null;
@@ -34,7 +33,7 @@ namespace Device
             using (var device = PhoneDevice.Start(new DeviceOptions
             {
                 DataDir = string.IsNullOrEmpty(dataDir) ? Path.Combine(AppContext.BaseDirectory, "device") : dataDir,
-                Culture = string.IsNullOrEmpty(culture) ? "en-IN" : culture,
+                Culture = Environment.GetEnvironmentVariable("DEVICE_CULTURE"),
                 Echo = true
             }))
             {

@@ -30,24 +30,8 @@ namespace Device
 
         Page TopPage()
         {
-            Page page = window?.Navigation.ModalStack.LastOrDefault() ?? window?.Page;
-            while (page != null)
-            {
-                Page next = page switch
-                {
-                    Shell s => s.Navigation.ModalStack.LastOrDefault() ?? s.CurrentPage,
-                    NavigationPage n => n.CurrentPage,
-                    FlyoutPage f => f.Detail,
-                    TabbedPage t => t.CurrentPage,
-                    _ => null
-                };
-                if (next == null || next == page)
-                {
-                    return page;
-                }
-                page = next;
-            }
-            return null;
+            Page page = window.Navigation.ModalStack.LastOrDefault() ?? window.Page;
+            return page is Shell s ? s.Navigation.ModalStack.LastOrDefault() ?? s.CurrentPage ?? s : page;
         }
 
         string BuildScreen()
@@ -87,14 +71,10 @@ namespace Device
             switch (e)
             {
                 case Label l:
-                    string text = l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
-                    Add(l, text, depth);
+                    Add(l, l.Text, depth);
                     return;
                 case Button b:
                     Add(b, b.Text, depth, $"[ {b.Text} ]");
-                    return;
-                case ImageButton ib:
-                    Add(ib, ImageName(ib.Source), depth, $"[ image {ImageName(ib.Source)} ]");
                     return;
                 case InputView input:
                     string hint = string.IsNullOrEmpty(input.Placeholder) ? "" : $" ({input.Placeholder})";
@@ -147,14 +127,7 @@ namespace Device
             Add(list, null, depth, $"list ({items.Count} rows)");
             if (items.Count == 0)
             {
-                if (list.EmptyView is View empty)
-                {
-                    Walk(empty, depth + 1);
-                }
-                else if (list.EmptyView != null)
-                {
-                    Add(list, list.EmptyView.ToString(), depth + 1);
-                }
+                Walk(list.EmptyView as View, depth + 1);
                 return;
             }
             var views = rows.GetValue(list, _ => new Dictionary<object, View>(ReferenceEqualityComparer.Instance));
@@ -203,7 +176,6 @@ namespace Device
         {
             FileImageSource f => Path.GetFileName(f.File),
             UriImageSource u => u.Uri?.ToString(),
-            FontImageSource g => g.Glyph,
             null => null,
             _ => "picture"
         };

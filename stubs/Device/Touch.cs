@@ -159,9 +159,9 @@ namespace Device
                 {
                     return "it is disabled";
                 }
-                if (e is Button || e is ImageButton)
+                if (e is Button button)
                 {
-                    ((IButtonController)e).SendClicked();
+                    ((IButtonController)button).SendClicked();
                     return null;
                 }
                 var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();

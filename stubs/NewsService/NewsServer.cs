@@ -24,8 +24,8 @@ namespace NewsService
             // Read on each request, so a test may edit a copied data folder while the service runs.
             T Load<T>(string name) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(dataDir, name)));
             List<Publisher> Active() => Load<List<Publisher>>("publishers.json").Where(p => p.ACTIVE).ToList();
-            // "ALL" publishers are listed for every country.
-            bool InCountry(Publisher p, string country) => country == "" || p.COUNTRY == country || p.COUNTRY == "ALL";
+            // "" and "WORLD" mean every country; "ALL" publishers are listed for every country.
+            bool InCountry(Publisher p, string country) => country is "" or "WORLD" || p.COUNTRY == country || p.COUNTRY == "ALL";
 
             foreach (string folder in new[] { "files", "feeds" })
             {
@@ -48,7 +48,7 @@ namespace NewsService
                     rows.Select(x => new[] { x.ID, Enc(x.NAME), Enc(x.WEBSITE), Enc(x.COUNTRY), Enc(x.LOGO), x.MODIFIEDON }));
             });
 
-            app.MapPost("/api/countries", (List<string> p) =>
+            app.MapPost("/api/countries", () =>
                 Table(new[] { "COUNTRY" }, Active().Select(x => x.COUNTRY).Distinct().Order().Select(c => new[] { Enc(c) })));
 
             app.MapPost("/api/languages", (List<string> p) =>
@@ -70,7 +70,7 @@ namespace NewsService
             app.MapPost("/api/search", (HttpRequest req, List<string> p) =>
             {
                 string country = Dec(At(p, 5)).ToUpper(), lang = Dec(At(p, 7));
-                return Items(req, p, 6, 4, (item, pub) => At(p, 0) == "13" && item.LANG == lang && InCountry(pub, country));
+                return Items(req, p, (item, pub) => At(p, 0) == "13" && item.LANG == lang && InCountry(pub, country));
             });
 
             // Positions: [0] keywords, [3] "1" = every keyword, [4] count, [5] country, [6] offset,
@@ -79,12 +79,8 @@ namespace NewsService
             {
                 string[] words = Dec(At(p, 0)).ToLower().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 string country = Dec(At(p, 5)).ToUpper();
-                if (country == "WORLD")
-                {
-                    country = "";
-                }
                 bool every = At(p, 3) == "1", whole = At(p, 7) == "1";
-                return Items(req, p, 6, 4, (item, pub) =>
+                return Items(req, p, (item, pub) =>
                 {
                     string text = (item.TITLE + " " + item.SUMMARY).ToLower();
                     string[] tokens = Regex.Split(text, @"[^\p{L}\p{M}\p{Nd}]+");
@@ -94,24 +90,26 @@ namespace NewsService
             });
 
             // No ad service is rebuilt: every ad request is answered with no ads.
-            app.MapPost("/api/ads", (List<string> p) => new List<List<string>>());
+            app.MapPost("/api/ads", () => new List<List<string>>());
 
-            app.MapGet("/api/product", (string id, string version) =>
-                Table(new[] { "MINVERSION", "DISABLED" }, Load<List<Product>>("products.json").Where(x => x.ID == id).Select(x => new[] { x.MINVERSION, x.DISABLED })));
+            // Positions: [0] product id, [1] app version (the client compares it with MINVERSION).
+            app.MapPost("/api/product", (List<string> p) =>
+                Table(new[] { "MINVERSION", "DISABLED" }, Load<List<Product>>("products.json").Where(x => x.ID == At(p, 0)).Select(x => new[] { x.MINVERSION, x.DISABLED })));
 
-            app.MapGet("/api/communiques", (string id) =>
-                Table(new[] { "TITLE", "MESSAGE", "POSTEDON" }, Load<List<Communique>>("communiques.json").Where(x => x.PRODUCT == id).Select(x => new[] { x.TITLE, x.MESSAGE, x.POSTEDON })));
+            app.MapPost("/api/communiques", (List<string> p) =>
+                Table(new[] { "TITLE", "MESSAGE", "POSTEDON" }, Load<List<Communique>>("communiques.json").Where(x => x.PRODUCT == At(p, 0)).Select(x => new[] { x.TITLE, x.MESSAGE, x.POSTEDON })));
 
-            // Items of active publishers that pass the filter, newest first, from the offset, at most the count.
-            object Items(HttpRequest req, List<string> p, int offsetAt, int countAt, Func<Item, Publisher, bool> filter)
+            // Items of active publishers that pass the filter, newest first, from the offset [6], at most
+            // the count [4].
+            object Items(HttpRequest req, List<string> p, Func<Item, Publisher, bool> filter)
             {
                 Dictionary<string, Publisher> pubs = Active().ToDictionary(x => x.ID);
                 string root = Base(req);
                 return Load<List<Item>>("items.json")
                     .Where(i => pubs.ContainsKey(i.PUB) && filter(i, pubs[i.PUB]))
                     .OrderByDescending(i => i.DATE)
-                    .Skip(int.TryParse(At(p, offsetAt), out int o) ? o : 0)
-                    .Take(int.TryParse(At(p, countAt), out int c) ? c : 50)
+                    .Skip(int.TryParse(At(p, 6), out int o) ? o : 0)
+                    .Take(int.TryParse(At(p, 4), out int c) ? c : 50)
                     .Select(i => new
                     {
                         i.ID,

@@ -5,14 +5,13 @@ namespace NewsService
 {
     public static class Program
     {
-        public static int Main(string[] args)
+        public static void Main(string[] args)
         {
             string urls = Environment.GetEnvironmentVariable("NEWSSERVICE_URLS");
             string data = Environment.GetEnvironmentVariable("NEWSSERVICE_DATA");
             NewsServer.Build(
                 string.IsNullOrEmpty(urls) ? PrinceStarsSettings.ServiceAddresses : urls.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries),
                 string.IsNullOrEmpty(data) ? Path.Combine(AppContext.BaseDirectory, "data") : data).Run();
-            return 0;
         }
     }
 }

@@ -14,8 +14,6 @@ namespace PrinceStars
             public string ServiceStatus { get; set; }
             public string DeviceID { get; set; }
             public string UserCountryName { get; set; } = "";
-            public string UserRegionName { get; set; } = "";
-            public string UserCityName { get; set; } = "";
         }
 
         // Callers are on the thread pool as well as the main thread, so each read and each
@@ -69,14 +67,15 @@ namespace PrinceStars
             return Task.FromResult(TextEncryption.Encrypt(Read(s => s.UserCountryName), AppGlobal.GetPassword));
         }
 
+        // Only the framework's sign-in, which is not rebuilt, would learn the user's region and city.
         public Task<string> GetUserRegionName()
         {
-            return Task.FromResult(Read(s => s.UserRegionName));
+            return Task.FromResult("");
         }
 
         public Task<string> GetUserCityName()
         {
-            return Task.FromResult(Read(s => s.UserCityName));
+            return Task.FromResult("");
         }
     }
 }

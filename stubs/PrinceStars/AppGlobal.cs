@@ -16,7 +16,6 @@ namespace PrinceStars
 
         public static Page AppMainPage { get; private set; }
         public static IGraphicsServices GraphicsServices { get; private set; }
-        public static IDeviceServices DeviceServices { get; private set; }
 
         // null until set-up is saved (the app's first-run branch). After that the service decides
         // for this product and version; when it cannot be reached, its last answer stands.
@@ -63,7 +62,6 @@ namespace PrinceStars
                 AppMainPage = page;
             }
             GraphicsServices = graphics;
-            DeviceServices = device;
             DisplayInfo display = DeviceDisplay.MainDisplayInfo;
             ScreenDisplayWidth = display.Width;
             ScreenDisplayHeight = display.Height;

@@ -26,12 +26,9 @@ namespace PrinceStars
         {
             get
             {
-                if (!string.IsNullOrEmpty(switched))
-                {
-                    return switched.TrimEnd('/');
-                }
                 string[] all = PrinceStarsSettings.ServiceAddresses;
-                return all.Length == 0 ? "" : all[current % all.Length].TrimEnd('/');
+                string address = !string.IsNullOrEmpty(switched) ? switched : all.Length == 0 ? "" : all[current % all.Length];
+                return address.TrimEnd('/');
             }
         }
 
@@ -158,31 +155,27 @@ namespace PrinceStars
         // Framework-internal: the start-up check's product status (lowest version allowed, disabled).
         public Task<DataTable> GetProductStatus(string productId, string version)
         {
-            return WithRetry(() => GetTable("/api/product?id=" + Uri.EscapeDataString(productId) + "&version=" + Uri.EscapeDataString(version)));
+            return WithRetry(() => PostTable("product", new List<string> { productId, version }), t => t == null);
         }
 
         // Framework-internal: the service's messages for this product (the Communique page).
         public Task<DataTable> GetCommuniques(string productId)
         {
-            return WithRetry(() => GetTable("/api/communiques?id=" + Uri.EscapeDataString(productId)));
+            return WithRetry(() => PostTable("communiques", new List<string> { productId }), t => t == null);
         }
 
         // Framework-internal: a system file (logos) from the service's file endpoint; 1 = success.
-        public async Task<int> DownloadSystemFile(string fileName, string destPath)
+        public Task<int> DownloadSystemFile(string fileName, string destPath)
         {
-            string url = "/files/" + Uri.EscapeDataString(fileName);
-            int done = await DownloadLargeWebFileAsync(Address + url, destPath, default, 65536, null);
-            if (done != 1 && await ChangeToNextAvailableServiceServer())
-            {
-                done = await DownloadLargeWebFileAsync(Address + url, destPath, default, 65536, null);
-            }
-            return done;
+            string path = "/files/" + Uri.EscapeDataString(fileName);
+            return WithRetry(() => DownloadLargeWebFileAsync(Address + path, destPath, default, 65536, null), done => done != 1);
         }
 
         // The framework's own calls retry once on the next server, as the app does for its calls.
-        async Task<T> WithRetry<T>(Func<Task<T>> call) where T : class
+        async Task<T> WithRetry<T>(Func<Task<T>> call, Func<T, bool> failed)
         {
-            return await call() ?? (await ChangeToNextAvailableServiceServer() ? await call() : null);
+            T answer = await call();
+            return failed(answer) && await ChangeToNextAvailableServiceServer() ? await call() : answer;
         }
 
         async Task<T> Post<T>(string call, List<string> parameters) where T : class
@@ -201,18 +194,6 @@ namespace PrinceStars
         async Task<DataTable> PostTable(string call, List<string> parameters)
         {
             return ToTable(await Post<TableAnswer>(call, parameters));
-        }
-
-        async Task<DataTable> GetTable(string path)
-        {
-            try
-            {
-                return ToTable(await Http.GetFromJsonAsync<TableAnswer>(Address + path));
-            }
-            catch
-            {
-                return null;
-            }
         }
 
         static DataTable ToTable(TableAnswer answer)

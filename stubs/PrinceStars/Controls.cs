@@ -164,30 +164,22 @@ namespace PrinceStars
         }
     }
 
-    public class ProcessingCircleAnimation : ContentView
+    // The same spinner; the only caller passes no text, and the logo animation is not rebuilt.
+    public class ProcessingCircleAnimation : PrinceStarsProcessing
     {
-        readonly ActivityIndicator spinner;
-
-        public ProcessingCircleAnimation(int size, string text, ProcessingAnimationType type)
+        public ProcessingCircleAnimation(int size, string text, ProcessingAnimationType type) : base(size)
         {
-            spinner = new ActivityIndicator { WidthRequest = size, HeightRequest = size, IsVisible = false };
-            var stack = new VerticalStackLayout { Children = { spinner } };
-            if (!string.IsNullOrEmpty(text))
-            {
-                stack.Children.Add(new Label { Text = text, HorizontalTextAlignment = TextAlignment.Center });
-            }
-            Content = stack;
         }
 
         // Both are called from worker threads while the view is shown.
         public void ShowProcessingAnimation()
         {
-            MainThread.BeginInvokeOnMainThread(() => spinner.IsVisible = spinner.IsRunning = true);
+            MainThread.BeginInvokeOnMainThread(() => IsAnimationPlaying = true);
         }
 
         public void StopProcessingAnimation()
         {
-            MainThread.BeginInvokeOnMainThread(() => spinner.IsVisible = spinner.IsRunning = false);
+            MainThread.BeginInvokeOnMainThread(() => IsAnimationPlaying = false);
         }
     }
 
@@ -200,16 +192,9 @@ namespace PrinceStars
 
         public PrinceStarsAdvertisement(AdDisplayType type, int position, int width)
         {
-            if (type == AdDisplayType.MediumRectangle)
-            {
-                this.width = 300;
-                height = 250;
-            }
-            else
-            {
-                this.width = width > 0 ? width : 320;
-                height = 50;
-            }
+            bool rectangle = type == AdDisplayType.MediumRectangle;
+            this.width = rectangle ? 300 : width > 0 ? width : 320;
+            height = rectangle ? 250 : 50;
         }
 
         public View GetControl()

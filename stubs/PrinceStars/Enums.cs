@@ -38,6 +38,6 @@ namespace PrinceStars
 
     public enum DeviceAccessMedium
     {
-        Unknown, Android, iOS, WinUI, macOS
+        Android, iOS, WinUI, macOS
     }
 }

@@ -24,10 +24,5 @@ namespace PrinceStars
         {
             return all.FirstOrDefault(s => s.Name == name);
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }

@@ -105,26 +105,20 @@ namespace PrinceStars
         }
     }
 
-    // Shown while the service says this version may not run. It keeps the page the app would go on
-    // to, but offers no way there: only a new start with an allowed version passes the check.
+    // Shown while the service says this version may not run. They offer no way on to the page they
+    // are given: only a new start with an allowed version passes the check.
     public class AppVersionExpired : ContentPage
     {
-        readonly Page next;
-
         public AppVersionExpired(Page next, object account)
         {
-            this.next = next;
             Content = StatusPages.Message("This version of " + AppInfo.Name + " has expired. Please update the app.");
         }
     }
 
     public class AppDisabled : ContentPage
     {
-        readonly Page next;
-
         public AppDisabled(Page next, object account)
         {
-            this.next = next;
             Content = StatusPages.Message(AppInfo.Name + " is disabled.");
         }
     }

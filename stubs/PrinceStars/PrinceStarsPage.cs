@@ -57,7 +57,7 @@ namespace PrinceStars
                 layout.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
                 layout.Add(tabs, 0, 2);
             }
-            tabs.Add(text, TabImage(imageFile, type));
+            tabs.Add(text, imageFile);
         }
 
         public void AddTitlebarIconButton(PrinceStarsButton button)
@@ -83,13 +83,7 @@ namespace PrinceStars
 
         public void SetTabImage(int index, string file, AppPathType type)
         {
-            tabs.SetImage(index, TabImage(file, type));
-        }
-
-        // Flags live in the app's flags folder; every other tab image is named as given.
-        static ImageSource TabImage(string file, AppPathType type)
-        {
-            return ImageSource.FromFile(type == AppPathType.FLAGS ? AppGlobal.GetAppFlagsPath(file) : file);
+            tabs.SetImage(index, file);
         }
     }
 
@@ -118,7 +112,8 @@ namespace PrinceStars
 
         internal int Count { get { return cells.Count; } }
 
-        internal void Add(string text, ImageSource image)
+        // Tab images (icons, flags, the logo) ship with the app, so a plain file name is the source.
+        internal void Add(string text, string image)
         {
             int index = cells.Count;
             var img = new Image { Source = image, WidthRequest = 30, HeightRequest = 30 };
@@ -137,7 +132,7 @@ namespace PrinceStars
             cells[index].label.Text = text;
         }
 
-        internal void SetImage(int index, ImageSource image)
+        internal void SetImage(int index, string image)
         {
             cells[index].image.Source = image;
         }
