@@ -29,6 +29,7 @@ namespace Device
         PhoneEssentials essentials;
         Window window;
         Shell hookedShell;
+        IDispatcherTimer frames;
 
         PhoneDevice(DeviceOptions o, CultureInfo culture)
         {
@@ -64,6 +65,11 @@ namespace Device
             return device;
         }
 
+        // A page nothing routes to, shown as the window's page as a developer's launch setting
+        // shows it; it is created from the app's services, as the app's own pages are.
+        public void ShowPage(string name) => loop.Run(() => window.Page = (Page)ActivatorUtilities.CreateInstance(
+            Services, typeof(HotNewsUpdates.App).Assembly.GetType("HotNewsUpdates." + name, true)));
+
         bool Boot()
         {
             // Internal, as the platform's own: MainThread asks the loop.
@@ -97,6 +103,19 @@ namespace Device
             Realize();
             ((IWindow)window).Created();
             ((IWindow)window).Activated();
+
+            // A phone draws frames by itself, and drawing a list builds its rows, whose templates
+            // start their picture downloads. Here a frame is the screen built unseen, five times a
+            // second; the numbers the user last read stay as printed.
+            frames = loop.CreateTimer();
+            frames.Interval = TimeSpan.FromMilliseconds(200);
+            frames.Tick += (s, e) =>
+            {
+                var seen = shown;
+                BuildScreen();
+                shown = seen;
+            };
+            frames.Start();
             return true;
         }
 
@@ -231,6 +250,7 @@ namespace Device
             {
                 loop.Run(() =>
                 {
+                    frames?.Stop();
                     // Popups are process-wide; a closed app leaves none open.
                     foreach (var popup in Popup.OpenPopups)
                     {

@@ -1,6 +1,8 @@
 // Device stand-in: the Essentials implementations Android gives an app (app info, share, mail,
-// browser, files, network, display). Requests a phone would hand to another app are printed.
+// browser, files, network, display, screen reader). Requests a phone would hand to another app are
+// printed.
 using System.Reflection;
+using Microsoft.Maui.Accessibility;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
@@ -10,7 +12,8 @@ using Microsoft.Maui.Storage;
 
 namespace Device
 {
-    sealed class PhoneEssentials : IAppInfo, IShare, IEmail, IBrowser, IFileSystem, IConnectivity, IDeviceDisplay
+    sealed class PhoneEssentials : IAppInfo, IShare, IEmail, IBrowser, IFileSystem, IConnectivity, IDeviceDisplay,
+        ISemanticScreenReader
     {
         readonly Action<string> print;
         readonly Version version = typeof(HotNewsUpdates.MauiProgram).Assembly.GetName().Version;
@@ -35,6 +38,7 @@ namespace Device
             Set(typeof(FileSystem), "SetCurrent", this);
             Set(typeof(Connectivity), "SetCurrent", this);
             Set(typeof(DeviceDisplay), "SetCurrent", this);
+            Set(typeof(SemanticScreenReader), "SetDefault", this);
         }
 
         static void Set(Type type, string setter, object value)
@@ -124,5 +128,10 @@ namespace Device
         public DisplayInfo MainDisplayInfo =>
             new DisplayInfo(1080, 1920, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
         public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged { add { } remove { } }
+
+        // ISemanticScreenReader: the screen reader is off, as on most phones, so nothing is spoken.
+        public void Announce(string text)
+        {
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Microsoft.Extensions.DependencyInjection;
 using PrinceStars;
 
 namespace HotNewsUpdates.Tests
@@ -31,14 +30,16 @@ namespace HotNewsUpdates.Tests
             Assert.Equal("INDIA", host.Device.OnMain(() => AppGlobal.UserSelectedCountryName));
         }
 
-        // Job 15: MainPage is not routed by AppShell, so it is shown as the window's page.
+        // Job 15: MainPage is not routed by AppShell, so the device shows it as the window's page; a
+        // tap that fails is reported before the screen.
         [Fact]
         public void MainPageCounterCountsClicks()
         {
             using var host = TestHost.Start();
-            host.Device.OnMain(() => host.Device.App.Windows[0].Page =
-                ActivatorUtilities.CreateInstance<MainPage>(host.Device.Services));
-            Assert.Contains("[ Clicked 1 time ]", host.Device.Send("tap Click me"));
+            host.Device.ShowPage("MainPage");
+            string screen = host.Device.Send("tap Click me");
+            Assert.StartsWith("==", screen);
+            Assert.Contains("[ Clicked 1 time ]", screen);
             Assert.Contains("[ Clicked 2 times ]", host.Device.Send("tap Clicked 1 time"));
         }
     }
