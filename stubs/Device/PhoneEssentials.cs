@@ -1,6 +1,7 @@
 // Device stand-in: the Essentials implementations Android gives an app (app info, share, mail,
 // browser, files, network, display, screen reader). Requests a phone would hand to another app are
 // printed.
+using System.Net;
 using System.Reflection;
 using Microsoft.Maui.Accessibility;
 using Microsoft.Maui.ApplicationModel;
@@ -39,6 +40,8 @@ namespace Device
             Set(typeof(Connectivity), "SetCurrent", this);
             Set(typeof(DeviceDisplay), "SetCurrent", this);
             Set(typeof(SemanticScreenReader), "SetDefault", this);
+            HttpClient.DefaultProxy = Network.Proxy;
+            Network.Off = offline;
         }
 
         static void Set(Type type, string setter, object value)
@@ -53,6 +56,7 @@ namespace Device
             set
             {
                 offline = value;
+                Network.Off = value;
                 ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs(NetworkAccess, ConnectionProfiles));
             }
         }
@@ -128,6 +132,19 @@ namespace Device
         public DisplayInfo MainDisplayInfo =>
             new DisplayInfo(1080, 1920, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 60);
         public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged { add { } remove { } }
+
+        // The phone's network for every HTTP request of the app: while it is off, requests go to a
+        // proxy address nothing listens on, so they fail as they do on a phone with no network.
+        sealed class Network : IWebProxy
+        {
+            public static readonly Network Proxy = new Network();
+            public static volatile bool Off;
+            static readonly Uri Nowhere = new Uri("http://127.0.0.1:9");
+
+            public ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri destination) => Nowhere;
+            public bool IsBypassed(Uri host) => !Off;
+        }
 
         // ISemanticScreenReader: the screen reader is off, as on most phones, so nothing is spoken.
         public void Announce(string text)
