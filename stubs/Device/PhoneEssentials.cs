@@ -91,8 +91,9 @@ namespace Device
             return Task.CompletedTask;
         }
 
-        // IEmail
-        public bool IsComposeSupported => true;
+        // IEmail: compose works while a mail app is installed.
+        public bool MailApp { get; set; } = true;
+        public bool IsComposeSupported => MailApp;
 
         public Task ComposeAsync(EmailMessage m)
         {

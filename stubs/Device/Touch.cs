@@ -20,6 +20,7 @@ namespace Device
   back                        the phone's back button
   flyout [open|close]         open or close the menu
   offline on|off              switch the network off or on
+  mail on|off                 install or remove the mail app
   wait [ms]                   let the app work (default 1000 ms)
   screen | help | quit
 ";
@@ -145,6 +146,9 @@ namespace Device
                     return null;
                 case "offline":
                     essentials.Offline = rest != "off";
+                    return null;
+                case "mail":
+                    essentials.MailApp = rest != "off";
                     return null;
             }
             return $"unknown command '{verb}' (try help)";

@@ -38,7 +38,8 @@ namespace HotNewsUpdates.Tests
             Assert.Contains("Version 1.0.0", d.WaitFor("Health Updates app is for all individuals"));
         }
 
-        // Job 13: the header opens the about page with the flyout's text; the footer writes feedback mail.
+        // Job 13: the header opens the about page with the flyout's text; the footer writes feedback
+        // mail, or says the phone cannot when it has no mail app.
         [Fact]
         public void FlyoutHeaderOpensAboutAndFooterComposesFeedback()
         {
@@ -54,6 +55,10 @@ namespace HotNewsUpdates.Tests
             d.Send("flyout");
             d.Send("tap support@healthnews.example");
             d.WaitForOutput("EMAIL support@healthnews.example | Health Updates Ver:1.0.0- FeedBack (Android)");
+
+            d.Send("mail off");
+            d.Send("tap support@healthnews.example");
+            Assert.Contains("Email Compose", d.WaitFor("email compose is not supported in your device."));
         }
     }
 }
