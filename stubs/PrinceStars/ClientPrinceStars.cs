@@ -122,16 +122,22 @@ namespace PrinceStars
                 r.EnsureSuccessStatusCode();
                 long total = r.Content.Headers.ContentLength ?? -1, done = 0;
                 Directory.CreateDirectory(Path.GetDirectoryName(destPath));
-                using Stream source = await r.Content.ReadAsStreamAsync(token);
-                using FileStream target = File.Create(destPath);
-                byte[] block = new byte[bufferSize];
-                int read;
-                while ((read = await source.ReadAsync(block, token)) > 0)
+                // Written beside the file and moved into place, so cards asking for the same logo
+                // at once each get it, and none reads it half written.
+                string part = destPath + "." + Guid.NewGuid().ToString("N") + ".part";
+                using (Stream source = await r.Content.ReadAsStreamAsync(token))
+                using (FileStream target = File.Create(part))
                 {
-                    await target.WriteAsync(block.AsMemory(0, read), token);
-                    done += read;
-                    progress?.Invoke(done, total);
+                    byte[] block = new byte[bufferSize];
+                    int read;
+                    while ((read = await source.ReadAsync(block, token)) > 0)
+                    {
+                        await target.WriteAsync(block.AsMemory(0, read), token);
+                        done += read;
+                        progress?.Invoke(done, total);
+                    }
                 }
+                File.Move(part, destPath, true);
                 return 1;
             }
             catch
