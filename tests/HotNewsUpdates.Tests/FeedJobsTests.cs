@@ -72,7 +72,8 @@ namespace HotNewsUpdates.Tests
             string entry = Regex.Match(screen, @"(\d+) +entry:").Groups[1].Value;
             device.Send($"type {entry} vaccin");
             device.Send("tap Search");
-            screen = device.WaitFor("list (4 rows)");
+            // Back while the search still loads is dropped by the app, as a reload is.
+            screen = TestHost.Until(device.Screen, s => s.Contains("list (4 rows)") && !s.Contains("(busy)"));
             Assert.All(Rows(screen), r => Assert.Contains("vaccin", r, StringComparison.OrdinalIgnoreCase));
             Assert.DoesNotContain("-- popup --", screen);
 
