@@ -55,7 +55,7 @@ namespace HotNewsUpdates.Tests
             PhoneDevice d = host.SetUp();
             d.Send("flyout open");
             // A choice made while the default feed still loads is dropped by the app (one load at a time).
-            Until(d.Screen, s => Flyout(s).Contains($"[image {logo}]") && s.Contains("list (60 rows)"));
+            Until(d.Screen, s => Flyout(s).Contains($"[image {logo}]") && s.Contains("list (60 rows)") && !s.Contains("(busy)"));
             d.Send($"select {logo}");
             string screen = Until(d.Screen, s => s.StartsWith("== Health [") && s.Contains("list (6 rows)"));
             Assert.InRange(screen.IndexOf(newest), 0, screen.IndexOf(oldest));
@@ -73,7 +73,7 @@ namespace HotNewsUpdates.Tests
             });
             PhoneDevice d = host.SetUp();
             d.Send("flyout open");
-            Until(d.Screen, s => Flyout(s).Contains("[image iht.png]") && s.Contains("list (60 rows)"));
+            Until(d.Screen, s => Flyout(s).Contains("[image iht.png]") && s.Contains("list (60 rows)") && !s.Contains("(busy)"));
             d.Send("select iht.png");
             Assert.Contains("India Health Times", OnTop(d.WaitFor("No news update retrieved.")));
             d.Send("tap Ok");
