@@ -106,7 +106,8 @@ namespace HotNewsUpdates.Tests
             string screen = device.WaitFor("[NewsDetails]");
             string link = Regex.Match(screen, @"web (http\S+/story/23)").Groups[1].Value;
             Assert.NotEmpty(link);
-            Assert.Contains("progress", screen);
+            // The progress bar is hidden once the story has loaded.
+            TestHost.Until(device.Screen, s => !s.Contains("progress"));
             // The share tab and the title-bar share button, each by its number on a fresh screen:
             // the page renumbers as it loads.
             for (int i = 0; i < 2; i++)
