@@ -18,7 +18,6 @@ namespace Device
     {
         readonly Action<string> print;
         readonly Version version = typeof(HotNewsUpdates.MauiProgram).Assembly.GetName().Version;
-        bool offline;
 
         public PhoneEssentials(string dataDir, Action<string> print)
         {
@@ -41,7 +40,8 @@ namespace Device
             Set(typeof(DeviceDisplay), "SetCurrent", this);
             Set(typeof(SemanticScreenReader), "SetDefault", this);
             HttpClient.DefaultProxy = Network.Proxy;
-            Network.Off = offline;
+            // A phone starts with its network on.
+            Network.Off = false;
         }
 
         static void Set(Type type, string setter, object value)
@@ -52,10 +52,9 @@ namespace Device
 
         public bool Offline
         {
-            get { return offline; }
+            get { return Network.Off; }
             set
             {
-                offline = value;
                 Network.Off = value;
                 ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs(NetworkAccess, ConnectionProfiles));
             }
@@ -124,8 +123,8 @@ namespace Device
 
         // IConnectivity
         public IEnumerable<ConnectionProfile> ConnectionProfiles =>
-            offline ? Array.Empty<ConnectionProfile>() : new[] { ConnectionProfile.WiFi };
-        public NetworkAccess NetworkAccess => offline ? NetworkAccess.None : NetworkAccess.Internet;
+            Network.Off ? Array.Empty<ConnectionProfile>() : new[] { ConnectionProfile.WiFi };
+        public NetworkAccess NetworkAccess => Network.Off ? NetworkAccess.None : NetworkAccess.Internet;
         public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
 
         // IDeviceDisplay
