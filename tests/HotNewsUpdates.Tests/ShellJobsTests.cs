@@ -14,6 +14,11 @@ namespace HotNewsUpdates.Tests
 
         static string OnTop(string screen) => Layer(screen, "-- popup --");
 
+        // The flyout shows the publisher and the default feed has fully loaded: a choice made while
+        // it still loads is dropped by the app (one load at a time).
+        static void ShownAndLoaded(PhoneDevice d, string publisher) =>
+            Until(d.Screen, s => Flyout(s).Contains(publisher) && s.Contains("list (60 rows)") && !s.Contains("(busy)"));
+
         static string Layer(string screen, string mark) => screen.Contains(mark) ? screen.Substring(screen.IndexOf(mark)) : "";
 
         // A phone's picker cannot be emptied by a tap; the test empties the open popup's picker to
@@ -54,8 +59,7 @@ namespace HotNewsUpdates.Tests
             });
             PhoneDevice d = host.SetUp();
             d.Send("flyout open");
-            // A choice made while the default feed still loads is dropped by the app (one load at a time).
-            Until(d.Screen, s => Flyout(s).Contains($"[image {logo}]") && s.Contains("list (60 rows)") && !s.Contains("(busy)"));
+            ShownAndLoaded(d, $"[image {logo}]");
             d.Send($"select {logo}");
             string screen = Until(d.Screen, s => s.StartsWith("== Health [") && s.Contains("list (6 rows)"));
             Assert.InRange(screen.IndexOf(newest), 0, screen.IndexOf(oldest));
@@ -73,7 +77,7 @@ namespace HotNewsUpdates.Tests
             });
             PhoneDevice d = host.SetUp();
             d.Send("flyout open");
-            Until(d.Screen, s => Flyout(s).Contains("[image iht.png]") && s.Contains("list (60 rows)") && !s.Contains("(busy)"));
+            ShownAndLoaded(d, "[image iht.png]");
             d.Send("select iht.png");
             Assert.Contains("India Health Times", OnTop(d.WaitFor("No news update retrieved.")));
             d.Send("tap Ok");
