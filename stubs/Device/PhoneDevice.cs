@@ -66,9 +66,18 @@ namespace Device
         }
 
         // A page nothing routes to, shown as the window's page as a developer's launch setting
-        // shows it; it is created from the app's services, as the app's own pages are.
-        public void ShowPage(string name) => loop.Run(() => window.Page = (Page)ActivatorUtilities.CreateInstance(
-            Services, typeof(HotNewsUpdates.App).Assembly.GetType("HotNewsUpdates." + name, true)));
+        // shows it; it is created from the app's services, as the app's own pages are. A start the
+        // start-up check stopped keeps its page: false.
+        public bool ShowPage(string name) => loop.Run(() =>
+        {
+            if (window.Page is PrinceStars.AppVersionExpired || window.Page is PrinceStars.AppDisabled)
+            {
+                return false;
+            }
+            window.Page = (Page)ActivatorUtilities.CreateInstance(
+                Services, typeof(HotNewsUpdates.App).Assembly.GetType("HotNewsUpdates." + name, true));
+            return true;
+        });
 
         bool Boot()
         {

@@ -1,8 +1,9 @@
 // Device stand-in: the program's start here. It starts the app on the device with the device's
 // settings (env DEVICE_DATA_DIR, DEVICE_CULTURE; service addresses from the app's settings, env
 // PRINCESTARS_ServiceAddresses), starts the news service stand-in when nothing answers at the first
-// service address, shows the page named by the first argument when one is given (MainPage), then
-// reads touch commands from standard input and prints the screen after each.
+// service address, shows the page named by the first argument when one is given (MainPage) unless
+// the start-up check stopped the start, then reads touch commands from standard input and prints
+// the screen after each.
 extern alias newsservice;
 using System.Net.Sockets;
 using PrinceStars;
@@ -38,9 +39,9 @@ namespace Device
                 Echo = true
             }))
             {
-                if (args.Length > 0)
+                if (args.Length > 0 && !device.ShowPage(args[0]))
                 {
-                    device.ShowPage(args[0]);
+                    Console.WriteLine($"{args[0]} not shown: the app's start-up check stopped the start");
                 }
                 Console.WriteLine("type help for the commands");
                 Console.Write(device.Screen());

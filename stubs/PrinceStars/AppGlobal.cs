@@ -18,7 +18,8 @@ namespace PrinceStars
         public static IGraphicsServices GraphicsServices { get; private set; }
 
         // null until set-up is saved (the app's first-run branch). After that the service decides
-        // for this product and version; when it cannot be reached, its last answer stands.
+        // for this product and version; when it cannot be reached, its last answer stands, and with
+        // no answer yet the start is not passed (nothing is stored, so the next start asks again).
         public static InitialisationStatus GetStartUpStatus()
         {
             if (!AppDatabase.Read(s => s.SetUpCompleted))
@@ -32,7 +33,7 @@ namespace PrinceStars
             DataTable answer = Task.Run(() => new ClientPrinceStars().GetProductStatus(productId, version)).GetAwaiter().GetResult();
             if (answer == null)
             {
-                return InitialisationStatus.FromName(AppDatabase.Read(s => s.ServiceStatus)) ?? InitialisationStatus.Completed;
+                return InitialisationStatus.FromName(AppDatabase.Read(s => s.ServiceStatus)) ?? InitialisationStatus.AppDisabled;
             }
             InitialisationStatus status;
             if (answer.Rows.Count == 0 || answer.Rows[0]["DISABLED"].ToString() == "1")

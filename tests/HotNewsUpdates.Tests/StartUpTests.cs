@@ -1,5 +1,5 @@
 // The start-up branches of App after set-up: this version allowed, version expired, app disabled,
-// and the service out of reach (its last answer stands).
+// and the service out of reach (its last answer stands; with none yet the start stops).
 using System.Text.RegularExpressions;
 using PrinceStars;
 
@@ -59,12 +59,17 @@ namespace HotNewsUpdates.Tests
             host.Device.WaitFor("has expired");
         }
 
+        // With no answer stored yet an unreachable service does not pass the start, and nothing is
+        // stored: the next start that reaches the service decides.
         [Fact]
-        public void UnreachableServiceWithNoAnswerYetCountsSetUpAsDone()
+        public void UnreachableServiceWithNoAnswerYetStopsTheStart()
         {
             using var host = TestHost.Start();
             host.SetUp();
             host.StopService();
+            host.Restart();
+            Assert.DoesNotContain(Instruction, host.Device.WaitFor("is disabled"));
+            host.ServeOn(host.Urls);
             host.Restart();
             Assert.Contains(Logo, host.Device.WaitFor(Instruction));
         }

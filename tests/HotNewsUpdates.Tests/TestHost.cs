@@ -56,6 +56,14 @@ namespace HotNewsUpdates.Tests
             server = null;
         }
 
+        // Serves the same data on the given addresses only; the others answer nothing.
+        public void ServeOn(params string[] urls)
+        {
+            server?.StopAsync().GetAwaiter().GetResult();
+            server = NewsService.NewsServer.Build(urls, ServiceData);
+            server.StartAsync().GetAwaiter().GetResult();
+        }
+
         // Closes the app and starts it again on the same device data (a later start).
         public void Restart()
         {
