@@ -85,6 +85,9 @@ namespace Device
             typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic)
                 .Invoke(null, new object[] { (Func<bool>)(() => loop.IsMainThread), (Action<Action>)(a => loop.Dispatch(a)) });
             DispatcherProvider.SetCurrent(loop);
+            // Each start is a new app process on a phone, so the framework's client begins on the
+            // first configured service address again.
+            typeof(PrinceStars.ClientPrinceStars).GetField("current", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 
             MauiApp mauiApp = HotNewsUpdates.MauiProgram.CreateMauiApp();
             Services = mauiApp.Services;

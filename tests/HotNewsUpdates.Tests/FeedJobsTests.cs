@@ -50,6 +50,18 @@ namespace HotNewsUpdates.Tests
             device.WaitFor("list (60 rows)");
         }
 
+        // A call the first address leaves unanswered is made again on the next address that answers.
+        [Fact]
+        public void DefaultFeedLoadsFromTheNextServerWhenTheFirstStopsAnswering()
+        {
+            using var host = TestHost.Start();
+            PhoneDevice device = ToFeed(host);
+            TestHost.Edit(Path.Combine(host.ServiceData, "items.json"), First, "Diabetes care: served by the next address");
+            host.ServeOn(host.Urls[1..]);
+            device.Send("pull");
+            device.WaitFor("Diabetes care: served by the next address");
+        }
+
         [Fact]
         public void FeedIsSortedByTimeNotByArrivalAndKeepsARepeatedTitleOnce()
         {

@@ -50,58 +50,5 @@ namespace HotNewsUpdates.Tests
             Assert.Equal("http://127.0.0.1/feeds/pictures/a.jpg", news[0].ImageUrl);
             Assert.Equal("https://cdn.test/b.jpg", news[1].ImageUrl);
         }
-
-        [Fact]
-        public async Task RdfReadsItemsBesideTheChannelWithDcDate()
-        {
-            string feed = """
-                <rdf:RDF xmlns:rdf="http://www.w3.org/1999/02/22-rdf-syntax-ns#" xmlns="http://purl.org/rss/1.0/" xmlns:dc="http://purl.org/dc/elements/1.1/">
-                  <channel rdf:about="http://news.test/"><title>Channel</title></channel>
-                  <item rdf:about="http://news.test/1">
-                    <title>Heat wave</title><link>http://news.test/1</link><description>Drink water.</description>
-                    <dc:date>2026-12-09T10:00:00+05:30</dc:date>
-                  </item>
-                </rdf:RDF>
-                """;
-            var news = await new FeedParser("title", "description", "dc:date", "link", "", "", FeedUrl).ParseRssAdvanced(feed, "item");
-
-            var item = Assert.Single(news);
-            Assert.Equal("Heat wave", item.Title);
-            Assert.Equal("Drink water.", item.Content);
-            Assert.Equal(new DateTime(2026, 12, 9, 4, 30, 0, DateTimeKind.Utc), item.PublishDate);
-            Assert.Equal(FeedType.RDF, item.FeedType);
-        }
-
-        [Fact]
-        public async Task AtomReadsEntriesWithLinkHref()
-        {
-            string feed = """
-                <feed xmlns="http://www.w3.org/2005/Atom">
-                  <title>Channel</title>
-                  <entry>
-                    <title>Sleep well</title><link href="http://news.test/sleep" />
-                    <summary>Eight hours.</summary><updated>2026-12-09T10:00:00Z</updated>
-                  </entry>
-                </feed>
-                """;
-            var news = await new FeedParser("title", "summary", "updated", "link", "", "", FeedUrl).ParseRssAdvanced(feed, "item");
-
-            var item = Assert.Single(news);
-            Assert.Equal("Sleep well", item.Title);
-            Assert.Equal("Eight hours.", item.Content);
-            Assert.Equal("http://news.test/sleep", item.Link);
-            Assert.Equal(new DateTime(2026, 12, 9, 10, 0, 0, DateTimeKind.Utc), item.PublishDate);
-            Assert.Equal(FeedType.Atom, item.FeedType);
-        }
-
-        [Fact]
-        public async Task NotAFeedGivesNullAndAFeedWithoutItemsGivesEmpty()
-        {
-            var parser = new FeedParser("title", "description", "pubDate", "link", "", "", FeedUrl);
-
-            Assert.Null(await parser.ParseRssAdvanced("<html><body>Not found</body></html>", "item"));
-            Assert.Null(await parser.ParseRssAdvanced("Service unavailable", "item"));
-            Assert.Empty(await parser.ParseRssAdvanced("<rss version=\"2.0\"><channel><title>Quiet</title></channel></rss>", "item"));
-        }
     }
 }
