@@ -30,8 +30,7 @@ namespace HotNewsUpdates.Tests
             Copy(Path.Combine(AppContext.BaseDirectory, "data"), host.ServiceData);
             editServiceData?.Invoke(host.ServiceData);
             host.Urls = FreeAddresses(3);
-            host.server = NewsService.NewsServer.Build(host.Urls, host.ServiceData);
-            host.server.StartAsync().GetAwaiter().GetResult();
+            host.ServeOn(host.Urls);
             Environment.SetEnvironmentVariable("PRINCESTARS_Local2ServerAddress", host.Urls[2]);
             Environment.SetEnvironmentVariable("PRINCESTARS_WebSiteURL", host.Urls[0] + "/site");
             host.StartDevice();
