@@ -566,8 +566,8 @@ namespace HotNewsUpdates
         /// and the search stage, then loads the first page from one of three sources, chosen in
         /// this order: a search when searchText is set, the publisher's RSS feed when a provider
         /// name is set, and otherwise the default category feed. A call made while another reload
-        /// is running returns at once. isretrieving is set inside the background task, so two calls
-        /// made close together can both pass the check.
+        /// is running returns at once. A page append still running is waited for, so its rows
+        /// never land in the reloaded list.
         /// </summary>
         internal async void RetrieveNewsItems()
         {
@@ -575,10 +575,14 @@ namespace HotNewsUpdates
             {
                 return;
             }
+            isretrieving = true;
             Task.Run(async () =>
             {
                 List<PrinceStars.Models.NewsItem> _news = null;
-                isretrieving = true;
+                while (ismoreretrieving)
+                {
+                    await Task.Delay(50);
+                }
                 try
                 {
                     if (!AppGlobal.IsInternetAvailable)
@@ -633,8 +637,8 @@ namespace HotNewsUpdates
                         }
                         else if (news.Count == 0)
                         {
-                            // This second request is sent with the same flag values as the first,
-                            // while currentsearchstage stays And.
+                            // This second request also accepts part-word matches, while
+                            // currentsearchstage stays And.
                             param[3] = "1";
                             param[7] = "0";
                             news = await cp.NewsItemsBroadSearch(param);
@@ -658,7 +662,7 @@ namespace HotNewsUpdates
                                         news = await cp.NewsItemsBroadSearch(param);
                                     }
                                 }
-                                else
+                                else if (news.Count == 0)
                                 {
                                     param[7] = "0";
                                     currentsearchstage = Searchstage.AnyMatch;
@@ -670,7 +674,7 @@ namespace HotNewsUpdates
                                             news = await cp.NewsItemsBroadSearch(param);
                                         }
                                     }
-                                    else if (await cp.ChangeToNextAvailableServiceServer())
+                                    else if (news.Count == 0 && await cp.ChangeToNextAvailableServiceServer())
                                     {
                                         news = await cp.NewsItemsBroadSearch(param);
                                     }
@@ -793,9 +797,8 @@ namespace HotNewsUpdates
                             nomoreitems = true;
                         }
                     }
-                    // This dedup runs on _news. On the RSS path _news is null when result is
-                    // empty, and the resulting exception is swallowed by the catch.
-                    if (news != null)
+                    // _news stays null when nothing came in, and then nothing is shown.
+                    if (_news != null)
                     {
                         // When a title repeats, only its first occurrence survives. j advances
                         // only when nothing was removed, so runs of equal titles are all taken
@@ -939,11 +942,12 @@ namespace HotNewsUpdates
             if (nomoreitems) { return; }
             if (isretrieving) { return; }
             if (ismoreretrieving) { return; }
+            ismoreretrieving = true;
             Task.Run(async () =>
             {
                 List<PrinceStars.Models.NewsItem> _news = null;
-
-                ismoreretrieving = true;
+                // Set when the next page is asked for once this append has ended.
+                bool fetchnext = false;
                 try
                 {
                     if (!AppGlobal.IsInternetAvailable)
@@ -1003,8 +1007,7 @@ namespace HotNewsUpdates
                         else if (news.Count == 0)
                         {
                             // An empty page moves to the next stage with offset 0 and sends the
-                            // request again. A non-empty reply at Or also falls through to
-                            // AnyMatch.
+                            // request again.
                             if (currentsearchstage == Searchstage.And)
                             {
                                 param[3] = "0";
@@ -1019,7 +1022,7 @@ namespace HotNewsUpdates
                                         news = await cp.NewsItemsBroadSearch(param);
                                     }
                                 }
-                                else
+                                else if (news.Count == 0)
                                 {
                                     param[7] = "0";
                                     param[6] = "0";
@@ -1033,7 +1036,7 @@ namespace HotNewsUpdates
                                             news = await cp.NewsItemsBroadSearch(param);
                                         }
                                     }
-                                    else if (await cp.ChangeToNextAvailableServiceServer())
+                                    else if (news.Count == 0 && await cp.ChangeToNextAvailableServiceServer())
                                     {
                                         news = await cp.NewsItemsBroadSearch(param);
                                     }
@@ -1044,7 +1047,7 @@ namespace HotNewsUpdates
                                 param[7] = "0";
                                 param[6] = "0";
                                 offset = 0;
-                                currentsearchstage = Searchstage.Or;
+                                currentsearchstage = Searchstage.AnyMatch;
                                 news = await cp.NewsItemsBroadSearch(param);
                                 if (news == null)
                                 {
@@ -1053,7 +1056,7 @@ namespace HotNewsUpdates
                                         news = await cp.NewsItemsBroadSearch(param);
                                     }
                                 }
-                                else if (await cp.ChangeToNextAvailableServiceServer())
+                                else if (news.Count == 0 && await cp.ChangeToNextAvailableServiceServer())
                                 {
                                     news = await cp.NewsItemsBroadSearch(param);
                                 }
@@ -1172,14 +1175,13 @@ namespace HotNewsUpdates
                         }
                         RemoveDuplicate(ref _news);
                         // Every item on this page was already shown, so the next page is requested
-                        // 50 further on. Execution then falls through to the loop below, which
-                        // adds nothing, and offset is not advanced a second time.
+                        // 50 further on, once this append has ended. Execution then falls through
+                        // to the loop below, which adds nothing, and offset is not advanced a second
+                        // time.
                         if (_news.Count == 0 && string.IsNullOrEmpty(searchText))
                         {
-                            ismoreretrieving = false;
-                            StopProcessing();
                             offset = offset + 50;
-                            RetrieveMoreNewsItems();
+                            fetchnext = true;
                         }
                         if (_news.Count == 0 && !string.IsNullOrEmpty(searchText))
                         {
@@ -1187,9 +1189,7 @@ namespace HotNewsUpdates
                             // next stage.
                             if (currentsearchstage == Searchstage.And || currentsearchstage == Searchstage.Or)
                             {
-                                ismoreretrieving = false;
-                                StopProcessing();
-                                RetrieveMoreNewsItems();
+                                fetchnext = true;
                                 return;
                             }
                             else
@@ -1278,6 +1278,10 @@ namespace HotNewsUpdates
                     // page loads.
                     ismoreretrieving = false;
                     StopProcessing();
+                    if (fetchnext)
+                    {
+                        RetrieveMoreNewsItems();
+                    }
                 }
             });
         }

@@ -75,7 +75,7 @@ namespace HotNewsUpdates.Tests
         }
 
         [Fact]
-        public void SearchReachesPartWordStageAndBackRestoresTheFeed()
+        public void SearchStopsAtTheFirstStageWithResultsAndBackRestoresTheFeed()
         {
             using var host = TestHost.Start();
             PhoneDevice device = ToFeed(host);
@@ -90,7 +90,16 @@ namespace HotNewsUpdates.Tests
             Assert.DoesNotContain("-- popup --", screen);
 
             device.Send("back");
-            device.WaitFor("list (60 rows)");
+            TestHost.Until(device.Screen, s => s.Contains("list (60 rows)") && !s.Contains("(busy)"));
+
+            // No item holds both words: the any-word stage's whole-word results are kept, and the
+            // part-word stage's "vaccines" is not asked for.
+            device.Send("tap search.png");
+            screen = device.WaitFor("Search for any news world wide");
+            device.Send($"type {Regex.Match(screen, @"(\d+) +entry:").Groups[1].Value} vaccine qqzx");
+            device.Send("tap Search");
+            screen = TestHost.Until(device.Screen, s => s.Contains("list (3 rows)") && !s.Contains("(busy)"));
+            Assert.DoesNotContain("New vaccines reach rural clinics", screen);
         }
 
         [Fact]
