@@ -18,6 +18,8 @@ namespace HotNewsUpdates
             {
                 return new AboutAppPage("sdsdsd");
             });
+            // One item, so the template makes the one tab.
+            ItemsSource = new List<string> { "About" };
 
 
         }

@@ -27,6 +27,8 @@ public partial class AppShell : Shell
     private CollectionView newsproviderlist;
     private RefreshView refreshView;
     private Border logo;
+    // One provider load at a time: each clears and refills the same collection.
+    private readonly SemaphoreSlim providersload = new SemaphoreSlim(1, 1);
 
     public ObservableCollection<NewsProvider> newsProviderItems { get; set; }
  
@@ -321,10 +323,11 @@ public partial class AppShell : Shell
     internal async void RetrieveNewsProviders()
     {
         // The whole load runs fire-and-forget on the thread pool, so callers return at once.
-        // Repeated calls can overlap and each clears and refills the same collection.
+        // Repeated calls wait their turn, so a later load clears only after an earlier one ends.
         _ = Task.Run(async ()
             =>
         {
+            await providersload.WaitAsync();
             try
             {
                 // The alert only informs the user. The request below is still attempted while
@@ -458,12 +461,15 @@ public partial class AppShell : Shell
             }
             catch
             {
-                // This branch sets IsRefreshing from the worker thread. The finally block below
-                // also clears it on the main thread.
-                if (refreshView != null)
+                // Views may only be changed on the main thread. The finally block below also
+                // clears it there.
+                MainThread.BeginInvokeOnMainThread(() =>
                 {
-                    refreshView.IsRefreshing = false;
-                }
+                    if (refreshView != null)
+                    {
+                        refreshView.IsRefreshing = false;
+                    }
+                });
             }
             finally
             {
@@ -476,6 +482,7 @@ public partial class AppShell : Shell
                                                                 refreshView.IsRefreshing = false;
                                                             }
                                                         });
+                 providersload.Release();
             }
         });
     }
@@ -632,10 +639,10 @@ public partial class AppShell : Shell
                             b.Margin = 5;
                             b.ButtonTheme = PrinceStarsTheme.GREEN;
 
-                            // The preselection uses the upper-cased name. If no item matches
-                            // exactly, SelectedIndex stays -1 and the first entry is chosen
-                            // instead.
-                            countries.SelectedItem = !string.IsNullOrEmpty(AppGlobal.UserSelectedCountryName) ? AppGlobal.UserSelectedCountryName.ToUpper() : AppGlobal.GetUserCountryName.ToUpper();
+                            // The preselection matches the name whatever its case, so a mixed-case
+                            // entry such as "World" is found again. If no item matches,
+                            // SelectedIndex stays -1 and the first entry is chosen instead.
+                            countries.SelectedIndex = lt.FindIndex(c => c.ToUpper() == (!string.IsNullOrEmpty(AppGlobal.UserSelectedCountryName) ? AppGlobal.UserSelectedCountryName : AppGlobal.GetUserCountryName).ToUpper());
                             if (countries.SelectedIndex == -1)
                             {
                                 countries.SelectedIndex = 0;

@@ -555,7 +555,9 @@ namespace HotNewsUpdates
                                         {
                                         }
                                     });
+                                }
 
+                                    // The logo is shown even when the picture could not be had.
                                     if (string.IsNullOrEmpty(((NewsItemC)item).LOGOFILENAME) == false)
                                     {
                                         string imagepath = AppGlobal.GetAppInternalDataPath(AppPathType.SharedFiles, ((NewsItemC)item).LOGOFILENAME);
@@ -583,7 +585,6 @@ namespace HotNewsUpdates
                                             }
                                         }
                                     }
-                                }
                                
 
 

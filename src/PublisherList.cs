@@ -98,10 +98,9 @@ namespace HotNewsUpdates
                     {
                         foreach (DataRow Row in providers.Rows)
                         {
-                            // Label text may only be changed on the UI thread. Each row is queued
-                            // separately and not awaited, so the loop can finish and the finally
-                            // block can call StopProcessing before the rows appear.
-                            _ = MainThread.InvokeOnMainThreadAsync(async () =>
+                            // Label text may only be changed on the UI thread. Each row is awaited,
+                            // so a failure while it is written reaches the catch below.
+                            await MainThread.InvokeOnMainThreadAsync(async () =>
                             {
                                 details.Text += "<br/>";
                                 // NULL name or website cells are skipped rather than decrypted.
