@@ -17,8 +17,21 @@ namespace HotNewsUpdates.Tests
         // reload asked for while one runs is dropped by the app.
         static PhoneDevice ToFeed(TestHost host, string rows = "list (60 rows)")
         {
-            TestHost.Until(host.SetUp().Screen, s => s.Contains(rows) && !s.Contains("(busy)"));
+            Loaded(host.SetUp(), rows);
             return host.Device;
+        }
+
+        // The screen once the list shows the rows and nothing is loading.
+        static string Loaded(PhoneDevice device, string rows) => TestHost.Until(device.Screen, s => s.Contains(rows) && !s.Contains("(busy)"));
+
+        // Searches from the title bar's popup and waits for the results to finish loading.
+        static string Search(PhoneDevice device, string words, string rows)
+        {
+            device.Send("tap search.png");
+            string screen = device.WaitFor("Search for any news world wide");
+            device.Send($"type {Regex.Match(screen, @"(\d+) +entry:").Groups[1].Value} {words}");
+            device.Send("tap Search");
+            return Loaded(device, rows);
         }
 
         // The list rows in screen order: a card holds its swipe line, an ad slot shows nothing.
@@ -79,26 +92,17 @@ namespace HotNewsUpdates.Tests
         {
             using var host = TestHost.Start();
             PhoneDevice device = ToFeed(host);
-            device.Send("tap search.png");
-            string screen = device.WaitFor("Search for any news world wide");
-            string entry = Regex.Match(screen, @"(\d+) +entry:").Groups[1].Value;
-            device.Send($"type {entry} vaccin");
-            device.Send("tap Search");
             // Back while the search still loads is dropped by the app, as a reload is.
-            screen = TestHost.Until(device.Screen, s => s.Contains("list (4 rows)") && !s.Contains("(busy)"));
+            string screen = Search(device, "vaccin", "list (4 rows)");
             Assert.All(Rows(screen), r => Assert.Contains("vaccin", r, StringComparison.OrdinalIgnoreCase));
             Assert.DoesNotContain("-- popup --", screen);
 
             device.Send("back");
-            TestHost.Until(device.Screen, s => s.Contains("list (60 rows)") && !s.Contains("(busy)"));
+            Loaded(device, "list (60 rows)");
 
             // No item holds both words: the any-word stage's whole-word results are kept, and the
             // part-word stage's "vaccines" is not asked for.
-            device.Send("tap search.png");
-            screen = device.WaitFor("Search for any news world wide");
-            device.Send($"type {Regex.Match(screen, @"(\d+) +entry:").Groups[1].Value} vaccine qqzx");
-            device.Send("tap Search");
-            screen = TestHost.Until(device.Screen, s => s.Contains("list (3 rows)") && !s.Contains("(busy)"));
+            screen = Search(device, "vaccine qqzx", "list (3 rows)");
             Assert.DoesNotContain("New vaccines reach rural clinics", screen);
         }
 
