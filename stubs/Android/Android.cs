@@ -29,7 +29,7 @@ namespace Java.IO
     }
 }
 
-// Imported by CountrySettings2.xaml.Android.cs; nothing in them is used.
+// Imported by CountrySettings.cs; nothing in them is used.
 namespace Android.Content { internal static class ContentNamespace { } }
 namespace Android.Content.PM { internal static class PMNamespace { } }
 namespace Android.Hardware.Camera2 { internal static class Camera2Namespace { } }
