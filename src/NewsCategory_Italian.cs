@@ -1,20 +1,3 @@
-#pragma warning disable 0168,0219,0414,1591,659,693
-#nullable enable
-
-using System.Runtime.CompilerServices;
-using System.Xml.Serialization;
-
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-using Microsoft.Maui.Controls.Internals;
-using CommunityToolkit.Maui;
-using CommunityToolkit.Maui.Core;
-using Microsoft.Maui.Storage;
-using Microsoft.Maui.Graphics;
-using Microsoft.Maui.Graphics.Text;
-using Microsoft.Maui.Controls.Shapes;
-
 namespace HotNewsUpdates {
 	/// <summary>
 	/// Each member's number is what ties a category to the same topic in the other language lists,
@@ -265,4 +248,3 @@ namespace HotNewsUpdates {
 		Ripon=218,
 	}
 }
-#pragma warning restore 0168,0219,0414,1591,659,693

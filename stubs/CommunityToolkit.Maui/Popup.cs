@@ -45,14 +45,6 @@ namespace CommunityToolkit.Maui.Views
     }
 }
 
-namespace CommunityToolkit.Maui.Core
-{
-    // Imported by the app; nothing in it is used.
-    internal static class CoreNamespace
-    {
-    }
-}
-
 namespace CommunityToolkit.Maui
 {
     public static class AppBuilderExtensions
