@@ -1,10 +1,4 @@
 using System;
-using Android.Content;
-using Android.Content.PM;
-using Android.Hardware.Camera2;
-using Android.OS;
-using Android.Widget;
-using CashCalCPlus;
 using HotNewsUpdates;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;

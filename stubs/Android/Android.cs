@@ -28,9 +28,3 @@ namespace Java.IO
         public string AbsolutePath { get; }
     }
 }
-
-// Imported by CountrySettings.cs; nothing in them is used.
-namespace Android.Content { internal static class ContentNamespace { } }
-namespace Android.Content.PM { internal static class PMNamespace { } }
-namespace Android.Hardware.Camera2 { internal static class Camera2Namespace { } }
-namespace Android.Widget { internal static class WidgetNamespace { } }
