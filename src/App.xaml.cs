@@ -57,12 +57,12 @@ public partial class App : Application
             if (InitialisationStatus == InitialisationStatus.Completed || InitialisationStatus == InitialisationStatus.CompletedAndFirstTimelogin)
             {
                 //first time setup is done.
-                InitialSetUpInstructions PageInstructions1 = new InitialSetUpInstructions(InitialInstructions, true, false, false)
+                InitialSetUpInstructions PageInstructions = new InitialSetUpInstructions(InitialInstructions, true, false, false)
                 {
                     TargetPage = new CountrySettings(),
                 };
 
-                InitialSetUp Page = new InitialSetUp(false, "producticon.png", "", null, PageInstructions1);
+                InitialSetUp Page = new InitialSetUp(false, "producticon.png", "", null, PageInstructions);
                 AppGlobal.InitialisePrinceStars(Page, g, d, true);
 
 
@@ -71,12 +71,12 @@ public partial class App : Application
             else if (InitialisationStatus == InitialisationStatus.Completed_PasswordReset)
             {
                 //first time setup is done.
-                InitialSetUpInstructions PageInstructions1 = new InitialSetUpInstructions(InitialInstructions, true, false, false)
+                InitialSetUpInstructions PageInstructions = new InitialSetUpInstructions(InitialInstructions, true, false, false)
                 {
                     TargetPage = new CountrySettings(),
                 };
 
-                InitialSetUp Page = new InitialSetUp(true, "producticon.png", "", null, PageInstructions1);
+                InitialSetUp Page = new InitialSetUp(true, "producticon.png", "", null, PageInstructions);
                 AppGlobal.InitialisePrinceStars(Page, g, d, true);
 
 
@@ -104,12 +104,12 @@ public partial class App : Application
         }
         else
         {
-            InitialSetUpInstructions PageInstructions1 = new InitialSetUpInstructions(InitialInstructions, true, false, false)
+            InitialSetUpInstructions PageInstructions = new InitialSetUpInstructions(InitialInstructions, true, false, false)
             {
                 TargetPage = new CountrySettings(),
             };
 
-            InitialSetUp Page = new InitialSetUp(false, "", "", null, PageInstructions1);
+            InitialSetUp Page = new InitialSetUp(false, "", "", null, PageInstructions);
             AppGlobal.InitialisePrinceStars(Page, g, d, true);
             Application.Current.MainPage = Page;
         }

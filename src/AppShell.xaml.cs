@@ -299,11 +299,11 @@ public partial class AppShell : Shell
     internal void changeselection(string ID,bool status)
     {
         if (newsProviderItems == null) { return; }
-        for (int iii = 0; iii < newsProviderItems.Count; iii++)
+        for (int i = 0; i < newsProviderItems.Count; i++)
         {
-            if (newsProviderItems[iii].ID == ID)
+            if (newsProviderItems[i].ID == ID)
             {
-                newsProviderItems[iii].isSelected = status;
+                newsProviderItems[i].isSelected = status;
 
                 break;
             }
@@ -391,7 +391,7 @@ public partial class AppShell : Shell
                 if (dt != null)
                 {
                     string COUNTRY = country.ToUpper();
-                    int jjj = 0;
+                    int localcount = 0;
                     foreach (DataRow drv in dt.Rows)
                     {
                         NewsProvider tmp = new();
@@ -440,18 +440,18 @@ public partial class AppShell : Shell
 
                         // Each row is awaited onto the main thread one at a time. The bound
                         // ObservableCollection must change on the UI thread, and awaiting keeps
-                        // the insertion position jjj in step with the rows already placed.
+                        // the insertion position localcount in step with the rows already placed.
                         await MainThread.InvokeOnMainThreadAsync(() =>
                                                                     {
                                                                         // Rows whose decrypted country matches the active
-                                                                        // country are inserted at the running index jjj, so
+                                                                        // country are inserted at the running index localcount, so
                                                                         // local publishers stay first and in server order.
                                                                         // Every other row is appended after them. For
                                                                         // example, rows A(local), B(other), C(local) end up
                                                                         // as A, C, B.
                                                                         if (COUNTRY == tmp.Country?.ToUpper())
                                                                         {
-                                                                            newsProviderItems.Insert(jjj++, tmp);
+                                                                            newsProviderItems.Insert(localcount++, tmp);
                                                                         }
                                                                         else { newsProviderItems.Add(tmp);}
                                                                         
@@ -535,15 +535,15 @@ public partial class AppShell : Shell
                                                  ".png";
                                     ((AppMainPage)(AppGlobal.AppMainPage)).SetTabImage(0, tmp,
                                                                                             AppPathType.FLAGS);
-                                    string vvv = countries.SelectedItem.ToString();
+                                    string tabtext = countries.SelectedItem.ToString();
                                     // Country names of more than one word are abbreviated for the
                                     // tab text. Single words are only capitalised.
-                                    if (AppGlobal.WordCount(vvv) > 1)
+                                    if (AppGlobal.WordCount(tabtext) > 1)
                                     {
-                                        vvv = AppGlobal.Abbreviate(vvv, false);
+                                        tabtext = AppGlobal.Abbreviate(tabtext, false);
                                     }
-                                    else { vvv = AppGlobal.GetFirstCharUpperCaseWords(vvv); }
-                                    ((AppMainPage)(AppGlobal.AppMainPage)).SetTabText(0,vvv);
+                                    else { tabtext = AppGlobal.GetFirstCharUpperCaseWords(tabtext); }
+                                    ((AppMainPage)(AppGlobal.AppMainPage)).SetTabText(0,tabtext);
 
                                     if (flag != null)
                                     {

@@ -121,9 +121,7 @@ namespace HotNewsUpdates
                         {
                             ((NewsItemC)item).ImageUrl = "https:" + ((NewsItemC)item).ImageUrl;
                         }
-                        System.Threading.CancellationTokenSource cancellationtokenSource = null;
-
-                        cancellationtokenSource = new System.Threading.CancellationTokenSource();
+                        System.Threading.CancellationTokenSource cancellationtokenSource = new System.Threading.CancellationTokenSource();
                         // Downloads the file in 64 KB blocks. No progress is shown, and only a
                         // result of 1 counts as success.
                         int isdownloadsucceed = await clientLorraRo.DownloadLargeWebFileAsync(((NewsItemC)item).ImageUrl, sdcarddir, cancellationtokenSource.Token, 65536, (a, b) =>
@@ -164,7 +162,7 @@ namespace HotNewsUpdates
                 {
                     StackLayout stackLayout = new StackLayout() { Padding = 2, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
-                    PrinceStarsAdvertisement gList_listview_banner = null;
+                    PrinceStarsAdvertisement banner = null;
                     // In portrait, screens wider than 400 device-independent units ask for a
                     // 400-wide banner, and narrower ones use the default banner size. Landscape
                     // uses a medium rectangle.
@@ -175,21 +173,21 @@ namespace HotNewsUpdates
                         // banner.
                         if (AppGlobal.ScreenDisplayWidth / AppGlobal.ScreenDisplayDensity > 400)
                         {
-                            gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 400);
+                            banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 400);
                         }
                         else
                         {
-                            gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 0);
+                            banner = new PrinceStarsAdvertisement(AdDisplayType.Banner, 0, 0);
                         }
                     }
                     else
                     {
-                        gList_listview_banner = new PrinceStarsAdvertisement(AdDisplayType.MediumRectangle, 0, 0);
+                        banner = new PrinceStarsAdvertisement(AdDisplayType.MediumRectangle, 0, 0);
                     }
-                    stackLayout.Children.Add(gList_listview_banner.GetControl());
+                    stackLayout.Children.Add(banner.GetControl());
                     // The ad is requested after its control is in the layout, so the loaded ad has
                     // a place to appear.
-                    gList_listview_banner.RetrieveAndDisplayAd(((NewsItemC)item).AdDATA, "");
+                    banner.RetrieveAndDisplayAd(((NewsItemC)item).AdDATA, "");
                     return stackLayout;
                 });
             }
@@ -209,13 +207,13 @@ namespace HotNewsUpdates
                         grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                         grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                         grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-                        Label tItleLabel = new Label { FontSize = 18, FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
-                        tItleLabel.Text = ((NewsItemC)item).Title;
-                        tItleLabel.TextColor = Colors.Black;
+                        Label titleLabel = new Label { FontSize = 18, FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
+                        titleLabel.Text = ((NewsItemC)item).Title;
+                        titleLabel.TextColor = Colors.Black;
 
-                        Label authorLabel = new Label { FontSize = 15, Padding = 5, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
-                        authorLabel.Text = ((NewsItemC)item).Content;
-                        authorLabel.TextColor = Colors.Black;
+                        Label contentLabel = new Label { FontSize = 15, Padding = 5, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
+                        contentLabel.Text = ((NewsItemC)item).Content;
+                        contentLabel.TextColor = Colors.Black;
 
                         Microsoft.Maui.Controls.Image picture = new Image { Aspect = Aspect.AspectFit, HorizontalOptions = LayoutOptions.CenterAndExpand, Margin = 1 };
                         Microsoft.Maui.Controls.Image img = new Microsoft.Maui.Controls.Image { HeightRequest = 30, Margin = 2, IsVisible = false, VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, Aspect = Aspect.AspectFit };
@@ -373,8 +371,8 @@ namespace HotNewsUpdates
                         // there is no provider, "Latest News" is shown instead.
                         datelabel.Text = ((string.IsNullOrEmpty(((NewsItemC)item).PROVIDERNAME) == false) ? "<b>" + ((NewsItemC)item).PROVIDERNAME + "</b>" : "<b>Latest News</b>") + " | " + ((NewsItemC)item).PublishDate.ToString("d-MMM-yyyy hh:mm tt");
 
-                        grid.Add(tItleLabel, 0, 0);
-                        grid.Add(authorLabel, 0, 1);
+                        grid.Add(titleLabel, 0, 0);
+                        grid.Add(contentLabel, 0, 1);
                         // The logo border shares the image cell and is added after it. This draws
                         // it on top, at the bottom-right corner of the picture.
                         grid.Add(picture, 0, 2);
@@ -405,20 +403,20 @@ namespace HotNewsUpdates
                             border.BackgroundColor = Colors.White;
                         };
                         border.GestureRecognizers.Add(tapGesture);
-                        SwipeView swipeView1 = new SwipeView();
+                        SwipeView swipeView = new SwipeView();
                         // Save is offered only when there is an image URL. Share is always on the
                         // right.
                         if (string.IsNullOrEmpty(((NewsItemC)item).ImageUrl) == false)
                         {
-                            swipeView1.LeftItems = new SwipeItems(new List<SwipeItem> { save });
+                            swipeView.LeftItems = new SwipeItems(new List<SwipeItem> { save });
 
                         }
-                        swipeView1.RightItems = new SwipeItems(new List<SwipeItem> { share });
-                        swipeView1.Content = border;
+                        swipeView.RightItems = new SwipeItems(new List<SwipeItem> { share });
+                        swipeView.Content = border;
 
 
 
-                        return swipeView1;
+                        return swipeView;
                     }
                     catch
                     {
@@ -443,13 +441,13 @@ namespace HotNewsUpdates
                         grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                         grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-                        Label tItleLabel = new Label { Margin = 2, FontSize = 18, FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
-                        tItleLabel.Text = ((NewsItemC)item).Title;
-                        tItleLabel.TextColor = Colors.Black;
+                        Label titleLabel = new Label { Margin = 2, FontSize = 18, FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
+                        titleLabel.Text = ((NewsItemC)item).Title;
+                        titleLabel.TextColor = Colors.Black;
 
-                        Label authorLabel = new Label { FontSize = 15, Padding = 5, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
-                        authorLabel.Text = ((NewsItemC)item).Content;
-                        authorLabel.TextColor = Colors.Black;
+                        Label contentLabel = new Label { FontSize = 15, Padding = 5, VerticalOptions = LayoutOptions.StartAndExpand, HorizontalOptions = LayoutOptions.StartAndExpand };
+                        contentLabel.Text = ((NewsItemC)item).Content;
+                        contentLabel.TextColor = Colors.Black;
 
                         Microsoft.Maui.Controls.Image picture = new Image { Aspect = Aspect.AspectFit, HorizontalOptions = LayoutOptions.CenterAndExpand, Margin = 0 };
                         Microsoft.Maui.Controls.Image img = new Microsoft.Maui.Controls.Image { HeightRequest = 30, Margin = 2, IsVisible = false, VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, Aspect = Aspect.AspectFit };
@@ -596,8 +594,8 @@ namespace HotNewsUpdates
 
 
                         picture.Margin = 0;
-                        grid.Add(tItleLabel, 1, 0);
-                        grid.Add(authorLabel, 1, 1);
+                        grid.Add(titleLabel, 1, 0);
+                        grid.Add(contentLabel, 1, 1);
                         grid.Add(picture, 0, 0);
                         grid.SetRowSpan(picture, 3);
                         Border borderimage = new Border { Opacity = 0.75, StrokeShape = new RoundRectangle { CornerRadius = new CornerRadius(15, 0, 0, 0) }, BackgroundColor = Colors.White, VerticalOptions = LayoutOptions.EndAndExpand, HorizontalOptions = LayoutOptions.EndAndExpand, Content = img };
@@ -627,15 +625,15 @@ namespace HotNewsUpdates
                             border.BackgroundColor = Colors.White;
                         };
                         border.GestureRecognizers.Add(tapGesture);
-                        SwipeView swipeView1 = new SwipeView();
+                        SwipeView swipeView = new SwipeView();
                         if (string.IsNullOrEmpty(((NewsItemC)item).ImageUrl) == false)
                         {
-                            swipeView1.LeftItems = new SwipeItems(new List<SwipeItem> { save });
+                            swipeView.LeftItems = new SwipeItems(new List<SwipeItem> { save });
                         }
-                        swipeView1.RightItems = new SwipeItems(new List<SwipeItem> { share });
-                        swipeView1.Content = border;
+                        swipeView.RightItems = new SwipeItems(new List<SwipeItem> { share });
+                        swipeView.Content = border;
 
-                        return swipeView1;
+                        return swipeView;
                     }
                     catch
                     {

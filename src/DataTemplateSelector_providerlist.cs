@@ -26,7 +26,7 @@ namespace HotNewsUpdates
         {
             // The factory runs once per realized view, so a logo lookup or download can start
             // again each time a view is built for the item.
-            var PrinceStarsDataTemplate = new DataTemplate(() =>
+            var template = new DataTemplate(() =>
             {
                 Grid grid = new Grid
                 {
@@ -131,7 +131,7 @@ namespace HotNewsUpdates
                 
             });          
                       
-            return PrinceStarsDataTemplate;
+            return template;
         }
     }
     // Datatemplate storage class
