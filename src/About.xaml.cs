@@ -9,10 +9,6 @@ namespace HotNewsUpdates
     {
         public About()
         {
-            NavigationPage Page1 = new NavigationPage()
-            {
-            };
-
             // Each tab is built from this template as a new AboutAppPage.
             ItemTemplate = new DataTemplate(() =>
             {

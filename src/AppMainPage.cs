@@ -381,11 +381,10 @@ namespace HotNewsUpdates
                         CurrentNewsProviderWebSite = website;
                         CurrentNewsproviderLogoFilename = logofilename;
                         currentNewsProviderName = NewsProviderName;
-                        Action action = () =>
+                        await MainThread.InvokeOnMainThreadAsync(() =>
                         {
                             newsItems.Clear();
-                        };
-                        await MainThread.InvokeOnMainThreadAsync(action);
+                        });
                         var lang = !string.IsNullOrEmpty(AppGlobal.UserSelectedLanguage) ? AppGlobal.UserSelectedLanguage : "ENGLISH";
                         ClientPrinceStars cp = new ClientPrinceStars();
                         List<string> paramlist = new List<string>();
@@ -405,9 +404,9 @@ namespace HotNewsUpdates
                             {
                                 foreach (DataRow r in newslinks.Rows)
                                 {
-                                    // Rows with a null category or any category other than "13"
+                                    // Rows with a null category or any category other than Health (13)
                                     // are skipped.
-                                    if ((r[newslinks.Columns["NEWSCATEGORY"].Ordinal] == System.DBNull.Value) || r[newslinks.Columns["NEWSCATEGORY"].Ordinal].ToString() != "13")
+                                    if ((r[newslinks.Columns["NEWSCATEGORY"].Ordinal] == System.DBNull.Value) || r[newslinks.Columns["NEWSCATEGORY"].Ordinal].ToString() != ((int)NewsCategory.Health).ToString())
                                     {
                                         continue;
                                     }
@@ -742,9 +741,9 @@ namespace HotNewsUpdates
                         currentNewsProviderName = "";
                         currentNewsProviderID = "";
                         List<string> param = new List<string>();
-                        // Category 13 is the only category readcategories accepts, so both the
+                        // Health (13) is the only category readcategories accepts, so both the
                         // default feed and the publisher feed stay within it.
-                        param.Add("13");
+                        param.Add(((int)NewsCategory.Health).ToString());
                         param.Add("");
                         param.Add("1");
                         param.Add("0");
@@ -1116,7 +1115,7 @@ namespace HotNewsUpdates
                         currentNewsProviderName = "";
                         currentNewsProviderID = "";
                         List<string> param = new List<string>();
-                        param.Add("13");
+                        param.Add(((int)NewsCategory.Health).ToString());
                         param.Add("");
                         param.Add("1");
                         param.Add("0");
@@ -1382,12 +1381,12 @@ namespace HotNewsUpdates
             // The empty string in the list strips the empty tokens that consecutive separators
             // produce. Single letters are listed so that lone letters are never sent as keywords.
             // Some words appear more than once; the repeat pass finds nothing further to remove.
-            var notalphabets = new string[] { "about", "above", "across", "after", "ago", "at", "below", "by", "down","during", "for", "from", "in", "into", "off","on", "over","past","since","through", "to","under","until","up","with","amid","atop","inside","into","onto","outside","throughout","upon","within","without","according","close","due","near","owing","prior","relative","subsequent","thanks","ahead","because","inside","instead","of","out","outside","right","apart","as","aside","except","out","as","rather","where","considering","concerning","during","excluding","following","including","regarding","exception","regard","top","addition","well","soon","long","far","before","above", "beside", "what","how","is","why","what","are","have","had","has","?",".","you","your","i","am","myself","me","my","name","he","she","they","these","this","get","getting","a","their","there","q","w","e","r","t","y","u","o","p","s","d","f","g","h","j","k","l","z","x","c","v","b","n","m","too","if","and","or","" };
+            var stopwords = new string[] { "about", "above", "across", "after", "ago", "at", "below", "by", "down","during", "for", "from", "in", "into", "off","on", "over","past","since","through", "to","under","until","up","with","amid","atop","inside","into","onto","outside","throughout","upon","within","without","according","close","due","near","owing","prior","relative","subsequent","thanks","ahead","because","inside","instead","of","out","outside","right","apart","as","aside","except","out","as","rather","where","considering","concerning","during","excluding","following","including","regarding","exception","regard","top","addition","well","soon","long","far","before","above", "beside", "what","how","is","why","what","are","have","had","has","?",".","you","your","i","am","myself","me","my","name","he","she","they","these","this","get","getting","a","their","there","q","w","e","r","t","y","u","o","p","s","d","f","g","h","j","k","l","z","x","c","v","b","n","m","too","if","and","or","" };
             // The text is split before stop words are filtered, so stop words are only matched as
             // whole tokens.
-            List<string> searches = new List<string>(SearchText.ToLower().Split(new char[] { ',', ':', '`', ';', ' ', '-', '+', '&', '%', '#', '@', '|', '/','\\','=','(',')','*','[',']','{','}' })).ToList();
+            List<string> searches = new List<string>(SearchText.ToLower().Split(new char[] { ',', ':', '`', ';', ' ', '-', '+', '&', '%', '#', '@', '|', '/','\\','=','(',')','*','[',']','{','}' }));
             int i = 0;
-            foreach(var x in notalphabets)
+            foreach(var x in stopwords)
             {
                 i = 0;
                 // The index only advances when nothing is removed, so back-to-back matches are all
