@@ -461,15 +461,7 @@ public partial class AppShell : Shell
             }
             catch
             {
-                // Views may only be changed on the main thread. The finally block below also
-                // clears it there.
-                MainThread.BeginInvokeOnMainThread(() =>
-                {
-                    if (refreshView != null)
-                    {
-                        refreshView.IsRefreshing = false;
-                    }
-                });
+                // A failed load shows as an empty list; the finally block below stops the spinner.
             }
             finally
             {
